@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using OpenTK;
+using OpenGLViewModel;
+using OpenTK.Graphics.OpenGL;
+using OpenGLViewModel._2D;
+using ContamBase.nsSettings;
+
+namespace Contam_Results_Viewer
+{
+    public class TerminalResultOutlinePolygon : FlowResultArrow, ShapePrimitives.ITooltip
+    {
+        public ContamBase.nsIcons.Junction Term;
+        public ContamBase.nsIcons.clsIcon Icon;
+
+        public TerminalResultOutlinePolygon(int CellRadius, OpenTK.Vector2 ArrowCenter, AnimationController AnimController):base(CellRadius, ArrowCenter, AnimController)
+        {
+        }
+
+        /// <summary>
+        /// Gets agent results for the element when Tooltip is called because it's dependent on the selected result set.
+        /// </summary>
+        public string Tooltip
+        {
+            get
+            {
+                ContamBase.nsUnits.UnitStrings u = new ContamBase.nsUnits.UnitStrings();
+                string airFlowDistribution;
+                string pressureDifferenceDistribution;
+
+                ContamBase.nsIcons.Path.path_direction AFdir = Term.fdir;
+                if (Term.FlowResult < 0)
+                    AFdir += 3;
+                if (AFdir > ContamBase.nsIcons.Path.path_direction.BI)
+                    AFdir -= 6;
+
+                ContamBase.nsIcons.Path.path_direction Pdir = Term.fdir;
+                if (Term.PressureDiffResult < 0)
+                    Pdir += 3;
+                if (Pdir > ContamBase.nsIcons.Path.path_direction.BI)
+                    Pdir -= 6;
+
+                switch (AFdir)
+                {
+                    case (ContamBase.nsIcons.Path.path_direction.vert):
+                    case (ContamBase.nsIcons.Path.path_direction.BO):
+                        airFlowDistribution = "V";
+                        break;
+                    case (ContamBase.nsIcons.Path.path_direction.west):
+                        airFlowDistribution = "<";
+                        break;
+                    case (ContamBase.nsIcons.Path.path_direction.north):
+                    case (ContamBase.nsIcons.Path.path_direction.in_vert):
+                        airFlowDistribution = "^";
+                        break;
+                    default:
+                        airFlowDistribution = ">";
+                        break;
+                }
+
+                switch (Pdir)
+                {
+                    case (ContamBase.nsIcons.Path.path_direction.vert):
+                    case (ContamBase.nsIcons.Path.path_direction.BO):
+                        pressureDifferenceDistribution = "V";
+                        break;
+                    case (ContamBase.nsIcons.Path.path_direction.west):
+                        pressureDifferenceDistribution = "<";
+                        break;
+                    case (ContamBase.nsIcons.Path.path_direction.north):
+                    case (ContamBase.nsIcons.Path.path_direction.in_vert):
+                        pressureDifferenceDistribution = "^";
+                        break;
+                    default:
+                        pressureDifferenceDistribution = ">";
+                        break;
+                }
+
+                double f = Term.FlowResult;
+                if (f < 0)
+                    f = -f;
+                f = ContamBase.nsUnits.FlowConverter.UnitConvert(f, MainWindowViewModel.project.FlowUnits, ContamBase.nsUnits.UnitDirection.from);
+
+                double PressureDiff = Term.PressureDiffResult;
+                if (PressureDiff < 0)
+                    PressureDiff = -PressureDiff;
+                PressureDiff = ContamBase.nsUnits.PressureDiffConverter.UnitConvert(PressureDiff, MainWindowViewModel.project.PressureDiffUnits, ContamBase.nsUnits.UnitDirection.from);
+
+                return "Terminal (" + Term.nr.ToString() + ")" + System.Environment.NewLine + 
+                    "Flow: " + airFlowDistribution + " " + ContamBase.nsUnits.NumberFormater.Format(f) + " " + u.Flow[MainWindowViewModel.project.FlowUnits] + System.Environment.NewLine +
+                    "Pd: " + pressureDifferenceDistribution + " " + ContamBase.nsUnits.NumberFormater.Format(PressureDiff) + " " + u.PressureDifference[MainWindowViewModel.project.PressureDiffUnits];
+            }
+            set
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ShapePrimitives
+{
+	public interface IClickable
+	{
+		void Click();
+		
+	}
+}

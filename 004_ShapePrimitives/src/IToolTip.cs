@@ -1,0 +1,7 @@
+namespace ShapePrimitives
+{
+	public interface ITooltip
+	{
+		string Tooltip { get; set; }
+	}
+}

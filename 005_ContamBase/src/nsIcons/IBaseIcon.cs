@@ -1,0 +1,7 @@
+namespace ContamBase.nsIcons
+{
+    public interface IBaseIcon
+    {
+        int nr { get; set; }
+    }
+}

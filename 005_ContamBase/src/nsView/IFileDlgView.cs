@@ -1,0 +1,10 @@
+namespace ContamBase.nsView
+{
+    public interface IFileDlgView
+    {
+        string Filter { get; set; }
+        string FileName { get; set; }
+        string Title { get; set; }
+        bool? ShowDialog();
+    }
+}

@@ -1,0 +1,10 @@
+using ContamBase.nsUnits;
+
+namespace ContamBase.nsView
+{
+    public interface IModalMessageBox
+    {
+        void Show(string Message, string Title);
+        void Show(string Message);
+    }
+}

@@ -1,0 +1,11 @@
+using System.IO;
+
+namespace ContamBase.nsView
+{
+    public interface ISaveFileDialog
+    {
+        bool? ShowDialog();
+        string Filter { get; set; }
+        Stream OpenFile();
+    }
+}

@@ -1,0 +1,19 @@
+using OpenTK.Graphics.OpenGL;
+using OpenTK.Graphics;
+using System.Drawing;
+using ShapePrimitives;
+
+namespace OpenGLViewModel._2D
+{
+    public static class Text2DDrawFunction
+    {
+        public static void Draw(OpenGLDrawable obj, bool IsColorTesting)
+        {
+            Text2D text = (Text2D)obj;
+
+                GL.Translate(text.Left, text.Top, 0);
+                text.TextPrinter.Print(text.Text, text.Font, Color.Black);
+                GL.Translate(-text.Left, -text.Top, 0);
+        }
+    }
+}

@@ -1,0 +1,326 @@
+using OpenTK;
+using OpenTK.Graphics.OpenGL;
+using OpenTK.Input;
+using ShapePrimitives.ShapeClasses;
+using ShapePrimitives._3D;
+using System.Windows.Media;
+using ShapePrimitives;
+using ShapePrimitives._2D;
+
+namespace OpenGLViewModel._3D
+{
+    public class Plane3D : OpenGLDrawable
+    {
+        public enum PlaneAxes { X, Y, Z }
+        public PlaneAxes PlaneAxis;
+
+        protected float x1, x2, y1, y2, z1, z2;
+        public float r1, g1, b1, a1;
+        public float r2, g2, b2, a2;
+        public float r3, g3, b3, a3;
+        public float r4, g4, b4, a4;
+        #region Constructors
+
+        public Plane3D(PlaneAxes PlaneAxis)
+        { this.PlaneAxis = PlaneAxis; }
+
+        public Plane3D() { }
+
+        #endregion
+
+        #region Properties
+
+        public float X1
+        {
+            get { return x1; }
+            set 
+            { 
+                if (value != x1)
+                {
+                    x1 = value;
+                }
+            }
+        }
+        public float X2
+        {
+            get { return x2; }
+            set
+            {
+                if (value != x2)
+                {
+                    x2 = value;
+                }
+            }
+        }
+        public float Y1
+        {
+            get { return y1; }
+            set
+            {
+                if (value != y1)
+                {
+                    y1 = value;
+                }
+            }
+        }
+        public float Y2
+        {
+            get { return y2; }
+            set
+            {
+                if (value != y2)
+                {
+                    y2 = value;
+                }
+            }
+        }
+        public float Z1
+        {
+            get { return z1; }
+            set
+            {
+                if (value != z1)
+                {
+                    z1 = value;
+                }
+            }
+        }
+        public float Z2
+        {
+            get { return z2; }
+            set
+            {
+                if (value != z2)
+                {
+                    z2 = value;
+                }
+            }
+        }
+        #endregion
+
+        #region Colors
+
+        public void SetColor1(Color NewColor)
+        {
+            a1 = NewColor.A / 255f;
+            r1 = NewColor.R / 255f;
+            g1 = NewColor.G / 255f;
+            b1 = NewColor.B / 255f;
+        }
+        public void SetColor2(Color NewColor)
+        {
+            a2 = NewColor.A / 255f;
+            r2 = NewColor.R / 255f;
+            g2 = NewColor.G / 255f;
+            b2 = NewColor.B / 255f;
+        }
+        public void SetColor3(Color NewColor)
+        {
+            a3 = NewColor.A / 255f;
+            r3 = NewColor.R / 255f;
+            g3 = NewColor.G / 255f;
+            b3 = NewColor.B / 255f;
+        }
+        public void SetColor4(Color NewColor)
+        {
+            a4 = NewColor.A / 255f;
+            r4 = NewColor.R / 255f;
+            g4 = NewColor.G / 255f;
+            b4 = NewColor.B / 255f;
+        }
+
+        #endregion
+
+        #region Copy function
+
+        public Plane3D Copy(Plane3D plane)
+        {
+            plane = (Plane3D)base.Copy(plane);
+
+            plane.x1 = this.x1;
+            plane.x2 = this.x2;
+            plane.y1 = this.y1;
+            plane.y2 = this.y2;
+            plane.z1 = this.z1;
+            plane.z2 = this.z2;
+            plane.PlaneAxis = this.PlaneAxis;
+
+            plane.r1 = this.r1;
+            plane.r2 = this.r2;
+            plane.r3 = this.r3;
+            plane.r4 = this.r4;
+            plane.g1 = this.g1;
+            plane.g2 = this.g2;
+            plane.g3 = this.g3;
+            plane.g4 = this.g4;
+            plane.b1 = this.b1;
+            plane.b2 = this.b2;
+            plane.b3 = this.b3;
+            plane.b4 = this.b4;
+            plane.a1 = this.a1;
+            plane.a2 = this.a2;
+            plane.a3 = this.a3;
+            plane.a4 = this.a4;
+
+            return plane;
+        }
+
+        #endregion
+    }
+
+    public static class Plane3DDrawFunction
+    {
+        public static void Draw(OpenGLDrawable obj, bool IsColorTesting)
+        {
+            Plane3D plane = (Plane3D)obj;
+
+            GL.Begin(BeginMode.Quads);
+
+            switch (plane.PlaneAxis)
+            {
+                case Plane3D.PlaneAxes.X:
+                    GL.Normal3(OpenGlViewModel.CalculateNormal(
+                                    new Vector3(plane.X1, plane.Y1, plane.Z1),
+                                    new Vector3(plane.X2, plane.Y2, plane.Z2),
+                                    new Vector3(plane.X1, plane.Y2, plane.Z1)));
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r1, plane.g1, plane.b1, plane.a1);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y1, plane.Z1);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r2, plane.g2, plane.b2, plane.a2);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y1, plane.Z2);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r3, plane.g3, plane.b3, plane.a3);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y2, plane.Z2);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r4, plane.g4, plane.b4, plane.a4);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y2, plane.Z1);
+                    break;
+
+                case Plane3D.PlaneAxes.Y:
+                    GL.Normal3(OpenGlViewModel.CalculateNormal(
+                                    new Vector3(plane.X1, plane.Y1, plane.Z1),
+                                    new Vector3(plane.X2, plane.Y2, plane.Z2),
+                                    new Vector3(plane.X2, plane.Y1, plane.Z1)));
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r1, plane.g1, plane.b1, plane.a1);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y1, plane.Z1);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r2, plane.g2, plane.b2, plane.a2);
+                    }
+                    GL.Vertex3(plane.X2, plane.Y1, plane.Z1);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r3, plane.g3, plane.b3, plane.a3);
+                    }
+                    GL.Vertex3(plane.X2, plane.Y1, plane.Z2);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r4, plane.g4, plane.b4, plane.a4);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y1, plane.Z2);
+                    break;
+
+                case Plane3D.PlaneAxes.Z:
+                    GL.Normal3(OpenGlViewModel.CalculateNormal(
+                                    new Vector3(plane.X1, plane.Y1, plane.Z1),
+                                    new Vector3(plane.X2, plane.Y2, plane.Z2),
+                                    new Vector3(plane.X1, plane.Y2, plane.Z1)));
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r1, plane.g1, plane.b1, plane.a1);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y2, plane.Z1);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r2, plane.g2, plane.b2, plane.a2);
+                    }
+                    GL.Vertex3(plane.X1, plane.Y1, plane.Z1);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r3, plane.g3, plane.b3, plane.a3);
+                    }
+                    GL.Vertex3(plane.X2, plane.Y1, plane.Z1);
+
+                    if (IsColorTesting)
+                    {
+                        GL.Color3(plane.TestR / 255f, plane.TestG / 255f, plane.TestB / 255f);
+                    }
+                    else
+                    {
+                        GL.Color4(plane.r4, plane.g4, plane.b4, plane.a4);
+                    }
+                    GL.Vertex3(plane.X2, plane.Y2, plane.Z1);
+                    break;
+            }
+
+            GL.End();
+        }
+    }
+}

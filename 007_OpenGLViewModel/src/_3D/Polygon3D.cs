@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using OpenTK;
+using OpenTK.Graphics.OpenGL;
+using OpenTK.Input;
+using ShapePrimitives.ShapeClasses;
+using ShapePrimitives._3D;
+using ShapePrimitives;
+using ShapePrimitives._2D;
+
+namespace OpenGLViewModel._3D
+{
+    public class Polygon3D : OpenGLDrawable
+    {
+        public List<Vector3> Points;
+
+        public Polygon3D(List<Vector3> Points)
+        {
+            this.Points = Points;
+        }
+
+        public Polygon3D()
+        {
+            Points = new List<Vector3>();
+        }
+    }
+}
