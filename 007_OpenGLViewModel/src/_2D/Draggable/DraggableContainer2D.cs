@@ -1,4 +1,3 @@
-using MVVMClasses.Model;
 using OpenTK;
 
 namespace OpenGLViewModel._2D.Draggable
