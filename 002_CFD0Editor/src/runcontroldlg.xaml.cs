@@ -7,7 +7,6 @@ namespace CFD0_Editor;
 
 using System.Windows;
 using CFD0_Project;
-using nsConstants;
 using nsValidationClasses;
 
 public partial class RunControlDlg : Window
