@@ -17,7 +17,12 @@ namespace ContamBase
         void RaiseError(int severity, string Message);
 
         void RaiseAndLogError(int severity, string Message);
+
+        void LogMessage(string Message);
     }
+
+    //severity of a message, index of UserIO.strSeverity
+    public enum MessageType { NOTE, WARNING, ERROR, FATAL }
 
     public class UserIO : ContamBase.ILogger
     {

@@ -19,6 +19,7 @@ namespace ContamBase
 		}
 
         public enum bldgChecktypes { simple, full, cfd };
+        private enum wthtypes { wth, ctm };
         private clsProject prj;
 		private List<BuildingCheckError> ErrList;
 		
@@ -1791,7 +1792,7 @@ namespace ContamBase
 						break;
                     case (int)clsSketchArrays.sktpaths.AHS:
 						{
-							AHSystem ap = prj.AhsList.Values[ptr];
+							AHSystem ap = prj.AhsList.Values[ptr - 1];
 							if(sp.src != prj.PathList[ap.path_r])
 							{
 								out_flag=true;
@@ -2272,7 +2273,7 @@ namespace ContamBase
                 hflag = true;
             }
 
-            if (prj.SketchArrays.CurrentLevel.LevelBelow == null)
+            if (prj.SketchArrays.CurrentLevel.LevelBelow != null)
             {
                 key = prj.SketchArrays.SLDucts[row, col];
                 if (key == (int)clsSketchArrays.sktjunctions.TEE
@@ -2391,6 +2392,8 @@ namespace ContamBase
                     case (int)clsSketchArrays.symparts.R_ARROW:
                     case (int)clsSketchArrays.symparts.U_ARROW:
                     case (int)clsSketchArrays.symparts.D_ARROW:
+                    case clsIcon.WL_NW: case clsIcon.WL_NE: case clsIcon.WL_NES: case clsIcon.WL_ESW:
+                    case clsIcon.WL_NSW: case clsIcon.WL_NEW: case clsIcon.WL_NESW:
 							if(ia.number != 0)
                                 clsProject.MessagePasser.RaiseError(2, "Invalid wall #" + ms);
 							break;
@@ -2416,10 +2419,12 @@ namespace ContamBase
                                 clsProject.MessagePasser.RaiseError(2, "Invalid AHS #" + ms);
 							break;
 						case (int) clsSketchArrays.symparts.EXP:
+						case clsIcon.PERSON:
 							if(ia.number > prj.PexpList.Count || ia.number < 0)
                                 clsProject.MessagePasser.RaiseError(2, "Invalid exposure #" + ms);
 							break;
 						case (int) clsSketchArrays.symparts.SRC:
+						case clsIcon.CONT_RX:
 							if(ia.number > prj.CssList.Count || ia.number < 0)
                                 clsProject.MessagePasser.RaiseError(2, "Invalid source #" + ms);
 							break;
@@ -2430,6 +2435,7 @@ namespace ContamBase
                     case (int)clsSketchArrays.dispvals.S_ELBOW:
                     case (int)clsSketchArrays.dispvals.S_TEE:
                     case (int)clsSketchArrays.dispvals.S_F:
+                    case clsIcon.DCT_NW: case clsIcon.DCT_NE: case clsIcon.DCT_EWg: case clsIcon.DCT_NSg:
 							if(ia.number > prj.DuctList.Count || ia.number < 0)
                                 clsProject.MessagePasser.RaiseError(2, "Invalid duct #" + ms);
 							break;
@@ -2461,6 +2467,8 @@ namespace ContamBase
 						case (int) clsSketchArrays.ctrltypes.CONTMIN:
 						case (int) clsSketchArrays.ctrltypes.CONTMAX:
 						case (int) clsSketchArrays.ctrltypes.OPERATION:
+						case clsIcon.CTRLO:
+						case clsIcon.CTRLI:
 							if(ia.number > prj.CtrlList.Count || ia.number < 0)
                                 clsProject.MessagePasser.RaiseError(2, "Invalid control #" + ms);
 							break;
@@ -2472,12 +2480,14 @@ namespace ContamBase
 						case (int) clsSketchArrays.ctrltypes.ACT_E:
 						case (int) clsSketchArrays.ctrltypes.ACT_S:
 						case (int) clsSketchArrays.ctrltypes.ACT_W:
+						case clsIcon.CL_ES: case clsIcon.CL_SW: case clsIcon.CL_NW: case clsIcon.CL_NE: case clsIcon.CL_X:
 							if(ia.number > prj.CtrlList.Count || ia.number < 0)
                                 clsProject.MessagePasser.RaiseError(2, "Invalid link #" + ms);
 							break;
 						case (int) clsSketchArrays.symparts.MASS:
 						case (int) clsSketchArrays.symparts.CMASS:
 						case (int) clsSketchArrays.symparts.TMASS:
+						case clsIcon.WDW_EW: case clsIcon.WDW_NS: case clsIcon.RAD_INT:
 							if(ia.number > prj.MassList.Count || ia.number < 0)
                                 clsProject.MessagePasser.RaiseError(2, "Invalid mass #" + ms);
 							break;

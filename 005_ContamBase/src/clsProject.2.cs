@@ -6,8 +6,6 @@ using ContamBase.nsControls;
 using ContamBase.nsIcons;
 using ContamBase.nsLibraries;
 using ContamBase.nsLevel;
-using ContamBase.nsTyping;
-using ContamBase.Printing;
 using ContamBase.nsProjectUpgrade;
 using Path = ContamBase.nsIcons.Path;
 
@@ -41,7 +39,7 @@ public partial class clsProject
                     {
                         contam_ht = false;
                         // ContamW, but old version 1.0.  Abort or convert
-                        int level = reader.ReadInteger(clsBribemexReader.ReadTypes.nextword);
+                        int level = reader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "level", "Header Line");
                         if (level != 5)
                         {
                             MessagePasser.RaiseError(2, "Cannot convert this project to ContamW " + Versions[Cversion]);

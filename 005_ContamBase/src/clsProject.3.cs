@@ -5,8 +5,6 @@ using ContamBase.nsDate;
 using ContamBase.nsTime;
 using System.IO.Compression;
 using System.Linq;
-using ContamBase.Interfaces;
-using ContamBase.nsContaminant;
 
 namespace ContamBase
 {

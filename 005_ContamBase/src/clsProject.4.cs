@@ -23,7 +23,7 @@ namespace ContamBase
                 int levelNumber = FileReader.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Level Number", "Levels");
                 if (levelNumber != lnr)
                 {
-                    MessagePasser.RaiseAndLogError(RiseAndDeclare.enuLogLevel.Logically_Impossible, "Level number mis-match: " + lnr + " != " + levelNumber);
+                    MessagePasser.RaiseAndLogError((int)MessageType.ERROR, "Level number mis-match: " + lnr + " != " + levelNumber);
                 }
 
                 var levelElevation = FileReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "Elevation", "Level");
@@ -330,7 +330,7 @@ namespace ContamBase
                             ctsn.relHt = FileReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "realtive height", errmsg);
                             ctsn.u_XYZ = FileReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "coordinate units", errmsg);
                             tN = FileReader.ReadString(clsBribemexReader.ReadTypes.nextword);
-                            if (ctsn.measure == ct_sns.enuMeasure.concentration)
+                            if (ctsn.measure == ct_sns.enuMeasure.contaminant)
                             {
                                 ctsn.species = ctmdata.GetSpeciesByName(tN);
                             }

@@ -5,9 +5,8 @@ using ContamBase.nsControls;
 using ContamBase.nsElements;
 using ContamBase.nsIcons;
 using ContamBase.nsLibraries;
-using ContamBase.nsIcons.Perflow;
-using ContamBase.nsIcons.Ducts;
 using IO = System.IO;
+using Path = System.IO.Path;
 using ContamBase.nsExtensionMethods;
 using ContamBase.nsTime;
 
@@ -517,7 +516,7 @@ namespace ContamBase
 					//create a new heat source/sink
 
 					short numHS = FileReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "number of heat sources", SectionName);
-					ch = new HeatSourceSink(intval);
+					ch = new HeatSourceSink(i);
 					ch.pzn = ZoneList[intval];
 					ch.nhs = numHS;
 					if (numHS != 1)

@@ -870,7 +870,7 @@ namespace ContamBase
         public static string FileNameFix(string filename)
         {
             int bangIndex = filename.IndexOf("!", 0, filename.Length);
-            return filename.Substring(0, bangIndex - 1);
+            return (bangIndex < 0 ? filename : filename.Substring(0, bangIndex)).Trim();
         }
     }
 }

@@ -5,7 +5,6 @@ using ContamBase.nsLibraries;
 using ContamBase.nsIcons;
 using ContamBase.nsElements;
 using ContamBase.nsElements.nsAirflowElements;
-using ContamBase.nsWinData;
 using ContamBase.nsControls;
 namespace ContamBase
 {

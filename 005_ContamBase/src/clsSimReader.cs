@@ -79,7 +79,7 @@ namespace ContamBase
 
         #region members and constructors
 
-        public event DateTimeChangeEventHandler DateTimeValueChange;
+        public event clsProject.SimDateTimeChangeEventHandler DateTimeValueChange;
 
         public clsSimReader()//empty constructor
         {
@@ -516,7 +516,7 @@ namespace ContamBase
             if (SimReader == null)
                 throw new Exception("Sim File is not open.");
 
-            if (SimFileName == null)
+            if (string.IsNullOrEmpty(SimFileName))
                 return; // there is no simulation
 
             long ZDataOffset;
@@ -564,7 +564,7 @@ namespace ContamBase
         {
             if (SimReader == null)
                 throw new Exception("Sim File is not open.");
-            if (SimFileName == null)
+            if (string.IsNullOrEmpty(SimFileName))
                 return; // there is no simulation
 
             long FDataOffset;
@@ -621,7 +621,7 @@ namespace ContamBase
 
             if (SimReader == null)
                 throw new Exception("Sim File is not open.");
-            if (SimFileName == null)
+            if (string.IsNullOrEmpty(SimFileName))
                 return -999; // there is no simulation
 
             FDataOffset = _ofst_res + _ofst_day + (_size_res * TimeIndex) + (_ofst_zsd) + this._size_zsd * nodeNumber;
@@ -650,7 +650,7 @@ namespace ContamBase
 
             if (SimReader == null)
                 throw new Exception("Sim File is not open.");
-            if (SimFileName == null)
+            if (string.IsNullOrEmpty(SimFileName))
                 return; // there is no simulation
 
             long CDataOffset;
@@ -707,7 +707,7 @@ namespace ContamBase
 
             if (SimReader == null)
                 throw new Exception("Sim File is not open.");
-            if (SimFileName == null)
+            if (string.IsNullOrEmpty(SimFileName))
                 return -999; // there is no simulation
 
             CDataOffset = this._ofst_res + this._ofst_day + (this._size_res * TimeIndex) + (this._ofst_csd) + this._size_csd * nodeNumber;
@@ -757,7 +757,7 @@ namespace ContamBase
         {
             if (this.SimReader == null) return true;
             prj.ambt.ConcentrationResults = new float[this._nctm];
-            if (SimFileName == null)
+            if (string.IsNullOrEmpty(SimFileName))
                 return true; // there is no simulation
 
             long WDataOffset;
@@ -1555,7 +1555,7 @@ namespace ContamBase
 
         private int GetLinkNumber(int iconNumber, linkType ltype)
         {
-            if (!this.ZoneFlowDataAvailable)
+            if (!this.LinkDataAvailable)
             {
                 return -1;
             }
@@ -1697,7 +1697,7 @@ namespace ContamBase
         private List<FRES_DAT> FileGetFDat(int startIndex)
         {
             List<FRES_DAT> newFres = new List<FRES_DAT>();
-            long DataOffset = this._ofst_res + this._ofst_day + (this._size_res * this.TimeIndex) + this._ofst_fsd;
+            long DataOffset = this._ofst_res + this._ofst_day + (this._size_res * this.TimeIndex) + this._ofst_fsd + (this._size_fsd * (startIndex + 1));
             SimReader.BaseStream.Seek(DataOffset - 1, SeekOrigin.Begin);
             for (int i = startIndex; i < this._nafpt; i++)
             {
@@ -1748,7 +1748,7 @@ namespace ContamBase
         {
             if (ReadNodeNumber)
             {
-                long DataOffset = this._ofst_res + this._ofst_day + (this._size_res * TimeIndex) + this._ofst_csd;
+                long DataOffset = this._ofst_res + this._ofst_day + (this._size_res * TimeIndex) + this._ofst_csd + (this._size_csd * FirstIndex);
                 SimReader.BaseStream.Seek(DataOffset - 1, SeekOrigin.Begin);
                 if (this.version >= 24)
                 {

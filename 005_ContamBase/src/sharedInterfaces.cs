@@ -57,6 +57,40 @@ namespace ContamBase
         leak = 3
     }
 
+    //a node or a link of the airflow network, as listed in the cross-reference tables of the SIM file
+    public class AFNode
+    {
+        public nodeType Type { get; }
+        public int Number { get; }
+
+        public AFNode(nodeType Type, int Number)
+        {
+            this.Type = Type;
+            this.Number = Number;
+        }
+    }
+
+    public class LinkNode
+    {
+        public linkType Type { get; }
+        public int Number { get; }
+
+        public LinkNode(linkType Type, int Number)
+        {
+            this.Type = Type;
+            this.Number = Number;
+        }
+    }
+
+    //results of the current time step: ambient (index 0) and node concentrations, weather, link and node flow data
+    public class AllCurrentData
+    {
+        public float[,] Concentrations;
+        public WRES_DAT wdat;
+        public List<FRES_DAT> fdat;
+        public List<ZRES_DAT> zdat;
+    }
+
 
 	//structure to hold run control parameters
 	//NOTE - individual variables are FIXED at r5!
@@ -201,21 +235,13 @@ namespace ContamBase
 	}
     #endregion
 
-    public interface ILogger
-    {
-        void LogError(int Severity, string Message);
-        void LogMessage(string Message);
-    }
-
-    public delegate void DateTimeChangeEventHandler(short Date, int Time_index, string BeginningOfDay, string EndOfDay, int NumberOfTimeSteps, bool EndOfSim);
-
     /// <summary>
     /// As long as an interface is defined, we can implement a SimReader that doesn't even read from a file
     /// </summary>
     public interface ISimReader
     {
         ISimReader CreateNew();
-        event DateTimeChangeEventHandler DateTimeValueChange;
+        event clsProject.SimDateTimeChangeEventHandler DateTimeValueChange;
 
         bool SimOpen(string Filename, clsProject project);
         void SimClose();

@@ -62,6 +62,7 @@ namespace ContamBase.nsControls
         {
             fType = FType;
             FileName = "null";
+            Names = new List<string>();
         }
 
         /// <summary>
@@ -90,7 +91,7 @@ namespace ContamBase.nsControls
                     tst = REN.ReadString(clsBribemexReader.ReadTypes.nextword);
                     if (tst != "ContamW") err = true;
                     tst = REN.ReadString(clsBribemexReader.ReadTypes.nextword);
-                    if (tst == "2.1") err = true;
+                    if (tst != "2.1") err = true;
                     if (err)
                     {
                         REN.Rewind();

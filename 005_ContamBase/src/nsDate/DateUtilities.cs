@@ -99,10 +99,10 @@ namespace ContamBase.nsDate
 			{
 				if (Char.IsLetter(DateString, i))
 				{
-					if (lettercount > 0)
-						Month += (char.ToLower(DateString[lettercount++])).ToString();
+					if (lettercount++ > 0)
+						Month += (char.ToLower(DateString[i])).ToString();
 					else
-						Month += (char.ToUpper(DateString[lettercount++])).ToString();
+						Month += (char.ToUpper(DateString[i])).ToString();
 
 					if (lettercount > 3) return ("Invalid date string given: " + DateString);
 				}
@@ -111,7 +111,7 @@ namespace ContamBase.nsDate
 					if (++allcount > 2) return ("Invalid date string given: " + DateString);
 					Date = Date * 10 + (Convert.ToInt32(DateString[i]) - '0');
 				}
-				else if (DateString[lettercount] != ' ') return ("Invalid date string given: " + DateString);
+				else if (DateString[i] != ' ') return ("Invalid date string given: " + DateString);
 			}
 
 			allcount = 0;

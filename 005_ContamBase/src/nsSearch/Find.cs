@@ -371,10 +371,10 @@ namespace ContamBase.nsSearch
                                 }
                                 if (Project.ZoneList[number] != null && Project.ZoneList[number].SYS_N && icn.icon == 130)
                                 {
-                                    if ((Project.ZoneList[Project.AhsList.Values[icn.number].zone_r] != null
-                                        && Project.ZoneList[Project.AhsList.Values[icn.number].zone_r].nr == number) ||
-                                      (Project.ZoneList[Project.AhsList.Values[icn.number].zone_s] != null
-                                      && Project.ZoneList[Project.AhsList.Values[icn.number].zone_s].nr == number))
+                                    if ((Project.ZoneList[Project.AhsList.Values[icn.number - 1].zone_r] != null
+                                        && Project.ZoneList[Project.AhsList.Values[icn.number - 1].zone_r].nr == number) ||
+                                      (Project.ZoneList[Project.AhsList.Values[icn.number - 1].zone_s] != null
+                                      && Project.ZoneList[Project.AhsList.Values[icn.number - 1].zone_s].nr == number))
                                     {
                                         FindItem FnditmRetV = new FindItem();
                                         FnditmRetV.FindCol = icn.col;
@@ -402,10 +402,10 @@ namespace ContamBase.nsSearch
                                     }
                                     if (Project.ZoneList[number] != null && Project.ZoneList[number].SYS_N && Project.SketchArrays.Sketch[row, col] == 130)
                                     {
-                                        if ((Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col]].zone_r] != null
-                                            && Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col]].zone_r].nr == number) ||
-                                          (Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col]].zone_s] != null
-                                          && Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col]].zone_s].nr == number))
+                                        if ((Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col] - 1].zone_r] != null
+                                            && Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col] - 1].zone_r].nr == number) ||
+                                          (Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col] - 1].zone_s] != null
+                                          && Project.ZoneList[Project.AhsList.Values[Project.SketchArrays.Paths[row, col] - 1].zone_s].nr == number))
                                         {
                                             FindItem FnditmRetV = new FindItem();
                                             FnditmRetV.FindCol = col;
@@ -464,7 +464,7 @@ namespace ContamBase.nsSearch
         {
             for (int i = 1; i <= Project.AhsList.Count; i++)
             {
-                nsIcons.AHSystem ahs = Project.AhsList.Values[i];
+                nsIcons.AHSystem ahs = Project.AhsList.Values[i - 1];
                 if (ahs.path_r == ipnr)
                     return (ahs.nr);
                 if (ahs.path_x == ipnr)

@@ -4,6 +4,7 @@ namespace ContamBase.nsUnits
 {
     public class VolumeFlowConverter : UnitConverterBase
     {
+        private const double _mltK = 1.0 / k;
   
         public static double UnitConvert(double Value, Int16 Cnvrt, UnitDirection Direction)
         {

@@ -33,7 +33,20 @@ namespace ContamBase.nsUnits
         HeatGains, //Watts
         FlowPerArea, //L/s/m2, etc.
         DepFlow,
-        Concn_Surf
+        Concn_Surf,
+        Unitless
+    }
+
+    //volume units, in the order of UnitStrings.Volume
+    public enum VolumeUnits
+    {
+        m3,
+        ft3,
+        cm3,
+        in3,
+        mm3,
+        dm3,
+        mu3
     }
 
     public enum UnitDirection

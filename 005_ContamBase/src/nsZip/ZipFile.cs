@@ -16,7 +16,7 @@ namespace ContamBase.nsZip
         {
             using (System.IO.Compression.ZipArchive archive = System.IO.Compression.ZipFile.Open(zipfilepath,ZipArchiveMode.Update))
             {
-                archive.CreateEntry(filetoaddpath);
+                archive.CreateEntryFromFile(filetoaddpath, Path.GetFileName(filetoaddpath));
             }
         }
     }

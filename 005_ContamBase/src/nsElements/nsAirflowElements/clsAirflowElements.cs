@@ -62,7 +62,7 @@ namespace ContamBase.nsElements.nsAirflowElements
 		/// <summary>
 		/// Airflow element type names.
 		/// </summary>
-		private static string[] afe_dnames = {
+		internal static string[] afe_dnames = {
 			"plr_orfc", "plr_leak1", "plr_leak2", "plr_leak3", "plr_conn", "plr_qcn", "plr_fcn",
 			"plr_test1", "plr_test2", "plr_crack", "plr_stair", "plr_shaft", "plr_bdq", "plr_bdf",
 			"srv_jwa", "qfr_qab", "qfr_fab", "qfr_crack", "qfr_test2", "dor_door", "dor_pl2",

@@ -71,7 +71,7 @@ namespace ContamBase.nsElements.nsAirflowElements
                     Lam = (float)Math.Pow(temp / Ct, 1.0 / x);
                     break;
                 default:
-                    clsProject.MessagePasser.RaiseError(ErrorType.Exceptn_Fatal,
+                    clsProject.MessagePasser.RaiseError((int)MessageType.FATAL,
                      "Invalid equation type: " + type.ToString() + " element: " + name);
                     break;
             }

@@ -58,7 +58,7 @@ namespace ContamBase.nsElements.nsFilterElements
                     case FilterElementType.Simple_Gaseous:
                         return "gf0";
                     case FilterElementType.UVGI:
-                        return "cef";
+                        return "uv1";
                     case FilterElementType.Super_Element:
                         return "spf";
                     default:

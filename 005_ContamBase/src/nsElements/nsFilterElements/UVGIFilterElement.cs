@@ -45,5 +45,10 @@ namespace ContamBase.nsElements.nsFilterElements
             : base(FilterElementType.UVGI)
         {
         }
+
+        public UVGIFilterElement(string name, string description, float area, float depth, float density, short u_ad, short u_dens)
+            : base(name, description, FilterElementType.UVGI, area, depth, density, u_ad, u_dens)
+        {
+        }
     }
 }
