@@ -81,7 +81,7 @@ namespace CFD0_Project
         public ObservableCollection<OpenGLDrawable> Blockages { get => blockages; set => blockages = value; }
         public ObservableCollection<Color> ColorList { get => colorList; set => colorList = value; }
 
-        public enum sliceDimension { X, Y, Z };
+        public enum sliceDimension { XSlices, YSlices, ZSlices };
 
         public CFD0Project()
         {
@@ -128,7 +128,7 @@ namespace CFD0_Project
                     scalar w = SimParams.Airflow.Z;
                     if (SimParams.Prjtitle.Length == 0)
                     {
-                        sw.Write("'Untitled.cfd\n'");
+                        sw.Write("'Untitled.cfd'\n");
                     }
                     else
                     {
@@ -410,7 +410,7 @@ namespace CFD0_Project
                             }
                         }
                     }
-                    if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.B_I))
+                    if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.INLET))
                     {
                         return true;
                     }
@@ -554,7 +554,7 @@ namespace CFD0_Project
                             }
                         }
                     }
-                    if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.B_O))
+                    if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.OUTLET))
                     {
                         return true;
                     }
@@ -567,7 +567,7 @@ namespace CFD0_Project
                             enum_count++;
                     }                
                     sw.Write("{0}\n", enum_count);                    
-                    if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.B_B))
+                    if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.BLOCKAGE))
                     {
                         return true;
                     }
@@ -725,12 +725,12 @@ namespace CFD0_Project
                             }
                         }
                     } 
-                    if (itk != 0) { if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.B_W)) return true; }
+                    if (itk != 0) { if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.WALL)) return true; }
 
                     WallTQ = true;
                     sw.Write("\nTotal Number of Non-adiabatic Walls Given by Q=Const\n");
                     sw.Write("{0}\n", enum_count - itk); //This is the number of non adiab walls that are Q const, not the total number of walls
-                    if (enum_count - itk != 0) { if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.B_W)) return true; }
+                    if (enum_count - itk != 0) { if (WriteCFD0CBoundary(sw, Boundary.BEDMODE.WALL)) return true; }
                     WallTQ = false;
 
                     sw.Write("\n{0}\n", "-----------------------------");
@@ -924,16 +924,16 @@ namespace CFD0_Project
                 {
                     switch (b.type)
                     {
-                        case Boundary.BEDMODE.B_I:
+                        case Boundary.BEDMODE.INLET:
                             GetCoords(b, ref tsx, ref tex, ref tsy, ref tey, ref tsz, ref tez);
                             break;
-                        case Boundary.BEDMODE.B_O:
+                        case Boundary.BEDMODE.OUTLET:
                             GetCoords(b, ref tsx, ref tex, ref tsy, ref tey, ref tsz, ref tez);
                             break;
-                        case Boundary.BEDMODE.B_B:
+                        case Boundary.BEDMODE.BLOCKAGE:
                             GetCoords(b, ref tsx, ref tex, ref tsy, ref tey, ref tsz, ref tez);
                             break;
-                        case Boundary.BEDMODE.B_W:
+                        case Boundary.BEDMODE.WALL:
                             GetCoords(b, ref tsx, ref tex, ref tsy, ref tey, ref tsz, ref tez);
                             break;
                     }
@@ -1051,7 +1051,7 @@ namespace CFD0_Project
                     {
                         asd = fdig1;
                         siZ = count;
-                        aez = ap;
+                        asz = ap;
                     }
                     double fdiof1 = babs(ap - tez);
                     if (fdiof1 < aed)
@@ -1062,7 +1062,7 @@ namespace CFD0_Project
                     }
                     switch (b.type)
                     {
-                        case Boundary.BEDMODE.B_I:
+                        case Boundary.BEDMODE.INLET:
                             Inlet inlet = (Inlet)b;
                             if ((tsx >= mp.Nextx) && (tex <= mp.Xextx) && (tsy >= mp.Nexty) && (tey <= mp.Xexty)
                               && (tsz >= mp.Nextz) && (tez <= mp.Xextz))
@@ -1184,7 +1184,7 @@ namespace CFD0_Project
                                 ret_val = true;
                             }
                             break;
-                        case Boundary.BEDMODE.B_O:
+                        case Boundary.BEDMODE.OUTLET:
                             Outlet outlet = (Outlet)b;
                             if ((tsx >= mp.Nextx) && (tex <= mp.Xextx) && (tsy >= mp.Nexty) && (tey <= mp.Xexty)
                               && (tsz >= mp.Nextz) && (tez <= mp.Xextz))
@@ -1300,7 +1300,7 @@ namespace CFD0_Project
                                 ret_val = true;
                             }
                             break;
-                        case Boundary.BEDMODE.B_B:
+                        case Boundary.BEDMODE.BLOCKAGE:
                             Blockage block = (Blockage)b;
                             if ((tsx >= mp.Nextx) && (tex <= mp.Xextx) && (tsy >= mp.Nexty) && (tey <= mp.Xexty)
                               && (tsz >= mp.Nextz) && (tez <= mp.Xextz))
@@ -1366,7 +1366,7 @@ namespace CFD0_Project
                                 ret_val = true;
                             }
                             break;
-                        case Boundary.BEDMODE.B_W:
+                        case Boundary.BEDMODE.WALL:
                             Wall wall = (Wall)b;
                             if ((tsx >= mp.Nextx) && (tex <= mp.Xextx) && (tsy >= mp.Nexty) && (tey <= mp.Xexty)
                               && (tsz >= mp.Nextz) && (tez <= mp.Xextz))
@@ -1766,21 +1766,21 @@ namespace CFD0_Project
                 }
                 for (int i = 0; i < xSlices.Count; i++)
                 {
-                    OutputSlice(fdsWriter, regionMesh.Centx[xSlices[i]], sliceDimension.X);
+                    OutputSlice(fdsWriter, regionMesh.Centx[xSlices[i]], sliceDimension.XSlices);
                 }
                 for (int i = 0; i < ySlices.Count; i++)
                 {
-                    OutputSlice(fdsWriter, regionMesh.Centy[ySlices[i]], sliceDimension.Y);
+                    OutputSlice(fdsWriter, regionMesh.Centy[ySlices[i]], sliceDimension.YSlices);
                 }
                 for (int i = 0; i < zSlices.Count; i++)
                 {
-                    OutputSlice(fdsWriter, regionMesh.Centz[zSlices[i]], sliceDimension.Z);
+                    OutputSlice(fdsWriter, regionMesh.Centz[zSlices[i]], sliceDimension.ZSlices);
                 }
                 foreach (Boundary boundary in GetBoundaryList())
                 {
                     switch (boundary.type)
                     {
-                        case Boundary.BEDMODE.B_O:
+                        case Boundary.BEDMODE.OUTLET:
                             fdsWriter.WriteLine("&VENT XB={0}, {1}, {2}, {3}, {4}, {5}, SURF_ID='{6}' /",
                                 boundary.ResultX1(regionMesh.Nextx, regionMesh.Xextx).ToIG6String(),
                                 boundary.ResultX2(regionMesh.Nextx, regionMesh.Xextx).ToIG6String(),
@@ -1811,7 +1811,7 @@ namespace CFD0_Project
                                 boundary.GetColor().G,
                                 boundary.GetColor().B);
                             break;
-                        case Boundary.BEDMODE.B_I:
+                        case Boundary.BEDMODE.INLET:
                             {
                                 fdsWriter.WriteLine("&VENT XB={0}, {1}, {2}, {3}, {4}, {5}, SURF_ID='{6}' /",
                                     boundary.ResultX1(regionMesh.Nextx, regionMesh.Xextx).ToIG6String(),
@@ -1867,7 +1867,7 @@ namespace CFD0_Project
                                     );
                                 break;
                             }
-                        case Boundary.BEDMODE.B_W:
+                        case Boundary.BEDMODE.WALL:
                             fdsWriter.WriteLine("&OBST XB={0}, {1}, {2}, {3}, {4}, {5}, SURF_ID='{6}' /",
                                 boundary.ResultX1(regionMesh.Nextx, regionMesh.Xextx).ToIG6String(),
                                 boundary.ResultX2(regionMesh.Nextx, regionMesh.Xextx).ToIG6String(),
@@ -1893,7 +1893,7 @@ namespace CFD0_Project
                                 boundary.GetColor().B,
                                 thermal);
                             break;
-                        case Boundary.BEDMODE.B_B:
+                        case Boundary.BEDMODE.BLOCKAGE:
                             {
                                 fdsWriter.WriteLine("&OBST XB={0}, {1}, {2}, {3}, {4}, {5}, SURF_ID='{6}' /",
                                     boundary.ResultX1(regionMesh.Nextx, regionMesh.Xextx).ToIG6String(),
@@ -1937,11 +1937,11 @@ namespace CFD0_Project
             string chr;
             switch (dim)
             {
-                case sliceDimension.Y:
+                case sliceDimension.YSlices:
                     chr = "PBY";
                     break;
 
-                case sliceDimension.Z:
+                case sliceDimension.ZSlices:
                     chr = "PBZ";
                     break;
 
@@ -2259,8 +2259,8 @@ namespace CFD0_Project
                         resultXSlices = new List<int>();
                         for (int i = 0; i < nxslcf; i++)
                         {
-                            resultXSlices.Add(br.ReadInt32());
-                            sw.Write("{0}, ", resultXSlices[i]);
+                            resultXSlices.Add(br.ReadInt32() - 1);
+                            sw.Write("{0}, ", resultXSlices[i] + 1);
                         }
                         sw.WriteLine();
                         nyslcf = br.ReadInt32();
@@ -2268,8 +2268,8 @@ namespace CFD0_Project
                         resultYSlices = new List<int>();
                         for (int i = 0; i < nyslcf; i++)
                         {
-                            resultYSlices.Add(br.ReadInt32());
-                            sw.Write("{0}, ", resultYSlices[i]);
+                            resultYSlices.Add(br.ReadInt32() - 1);
+                            sw.Write("{0}, ", resultYSlices[i] + 1);
                         }
                         sw.WriteLine();
                         nzslcf = br.ReadInt32();
@@ -2277,8 +2277,8 @@ namespace CFD0_Project
                         sw.Write("nsz:\t{0}:\t", nzslcf);
                         for (int i = 0; i < nzslcf; i++)
                         {
-                            resultZSlices.Add(br.ReadInt32());
-                            sw.Write("{0}, ", resultZSlices[i]);
+                            resultZSlices.Add(br.ReadInt32() - 1);
+                            sw.Write("{0}, ", resultZSlices[i] + 1);
                         }
                         sw.WriteLine();
 
@@ -2429,6 +2429,7 @@ namespace CFD0_Project
                                     }
                                 }
                             }
+                        }
                             sw.Write("Minimums:\t");
                             sw.Write("SP:\t{0,7:e}\t", br.ReadDouble().ToIG6String());
                             sw.Write("AsU:\t{0,7:e}\t", br.ReadDouble().ToIG6String());
@@ -2455,7 +2456,6 @@ namespace CFD0_Project
                             sw.Write("C4:\t{0,7:e}\t", br.ReadDouble().ToIG6String());
                             sw.Write("C5:\t{0,7:e}\t", br.ReadDouble().ToIG6String());
                             sw.Write("Vis:\t{0,7:e}\t", br.ReadDouble().ToIG6String());
-                        }
                     }
                     catch (Exception e) { clsProject.MessagePasser.RaiseError(2, e.Message); }
                     sw.Close();
@@ -2934,13 +2934,13 @@ namespace CFD0_Project
             count = 0;
             foreach (Boundary bound in GetBoundaryList())
             {
-                if (!(bound.IsDeletable) && (bound.type == Boundary.BEDMODE.B_I))
+                if (!(bound.IsDeletable) && (bound.type == Boundary.BEDMODE.INLET))
                     count++;
             }
             sw.WriteLine(count.ToString() + " ! number of paths");
             foreach (Boundary bound in GetBoundaryList())
             {
-                if (!(bound.IsDeletable) && (bound.type == Boundary.BEDMODE.B_I))
+                if (!(bound.IsDeletable) && (bound.type == Boundary.BEDMODE.INLET))
                 {
                     sw.WriteLine(bound.name);
                 }
@@ -2950,7 +2950,7 @@ namespace CFD0_Project
             {
                 if (!(bound.IsDeletable))
                 {
-                    if ((bound.type == Boundary.BEDMODE.B_B) || (bound.type == Boundary.BEDMODE.B_W))
+                    if ((bound.type == Boundary.BEDMODE.BLOCKAGE) || (bound.type == Boundary.BEDMODE.WALL))
                         count++;
                 }
             }
@@ -2959,7 +2959,7 @@ namespace CFD0_Project
             {
                 if (!(bound.IsDeletable))
                 {
-                    if ((bound.type == Boundary.BEDMODE.B_B) || (bound.type == Boundary.BEDMODE.B_W))
+                    if ((bound.type == Boundary.BEDMODE.BLOCKAGE) || (bound.type == Boundary.BEDMODE.WALL))
                     {
                         sw.WriteLine(bound.name);
                     }
@@ -3362,75 +3362,75 @@ namespace CFD0_Project
                 using (StreamReader sr = FileIO.GetInputStream(prjPath))
                 {
                     clsBribemexReader wr = new clsBribemexReader(sr, false);
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ONSAMELINE) != "CFD0Editor")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.nextword) != "CFD0Editor")
                         return true;
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ONSAMELINE) != "1.0")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.nextword) != "1.0")
                         return true;
-                    SimParams.Steady = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                    SimParams.Steadyc = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
-                    SimParams.Wpp = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
-                    SimParams.Refh = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Refh", "Project Definition");
-                    SimParams.Refv = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Refv", "Project Definition");
-                    SimParams.Reft = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Reft", "Project Definition");
-                    SimParams.Refe = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Refe", "Project Definition");
-                    SimParams.Loct = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Loct", "Project Definition");
-                    SimParams.Loce = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Loce", "Project Definition");
-                    SimParams.Fa = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Fa", "Project Definition");
-                    SimParams.La = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "La", "Project Definition");
-                    SimParams.Astep = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Astep", "Project Definition");
-                    SimParams.Unsteady_delta = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Unsteady_delta", "Project Definition");
-                    SimParams.Unsteady_total = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Unsteady_total", "Project Definition");
-                    SimParams.Maxcr = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Maxcr", "Project Definition");
-                    SimParams.Unsteady_first = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Unsteady_first", "Project Definition");
-                    SimParams.Unsteady_output = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Unsteady_output", "Project Definition");
-                    SimParams.Buoy = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                    SimParams.Con = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
-                    SimParams.Sc1.active = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc1.active", "Project Definition");
-                    SimParams.Sc2.active = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc2.active", "Project Definition");
-                    SimParams.Sc3.active = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc3.active", "Project Definition");
-                    SimParams.Sc4.active = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc4.active", "Project Definition");
-                    SimParams.Sc5.active = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc5.active", "Project Definition");
-                    SimParams.Aob = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
-                    SimParams.Maxr = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Maxr", "Project Definition");
-                    SimParams.Maxi = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Maxi", "Project Definition");
-                    SimParams.Tm = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Lam or Turb", "Project Definition");
-                    wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Tm", "Project Definition");
-                    if(wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART))
+                    SimParams.Steady = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                    SimParams.Steadyc = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                    SimParams.Wpp = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                    SimParams.Refh = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Refh", "Project Definition");
+                    SimParams.Refv = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Refv", "Project Definition");
+                    SimParams.Reft = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Reft", "Project Definition");
+                    SimParams.Refe = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Refe", "Project Definition");
+                    SimParams.Loct = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Loct", "Project Definition");
+                    SimParams.Loce = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Loce", "Project Definition");
+                    SimParams.Fa = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Fa", "Project Definition");
+                    SimParams.La = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "La", "Project Definition");
+                    SimParams.Astep = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Astep", "Project Definition");
+                    SimParams.Unsteady_delta = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Unsteady_delta", "Project Definition");
+                    SimParams.Unsteady_total = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Unsteady_total", "Project Definition");
+                    SimParams.Maxcr = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Maxcr", "Project Definition");
+                    SimParams.Unsteady_first = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Unsteady_first", "Project Definition");
+                    SimParams.Unsteady_output = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Unsteady_output", "Project Definition");
+                    SimParams.Buoy = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                    SimParams.Con = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                    SimParams.Sc1.active = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Sc1.active", "Project Definition");
+                    SimParams.Sc2.active = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Sc2.active", "Project Definition");
+                    SimParams.Sc3.active = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Sc3.active", "Project Definition");
+                    SimParams.Sc4.active = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Sc4.active", "Project Definition");
+                    SimParams.Sc5.active = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Sc5.active", "Project Definition");
+                    SimParams.Aob = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                    SimParams.Maxr = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Maxr", "Project Definition");
+                    SimParams.Maxi = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Maxi", "Project Definition");
+                    SimParams.Tm = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Lam or Turb", "Project Definition");
+                    wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Tm", "Project Definition");
+                    if(wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline))
                     {
-                        CfdZoneName = wr.ReadString(clsBribemexReader.ReadTypes.ONSAMELINE);
+                        CfdZoneName = wr.ReadString(clsBribemexReader.ReadTypes.nextword);
                     }
                     ///<BEGINNING OF PROBLEM DEFINITON>
-                    simParams.Prjtitle = wr.ReadString(clsBribemexReader.ReadTypes.FOLLOWINGLINE);
+                    simParams.Prjtitle = wr.ReadString(clsBribemexReader.ReadTypes.allofnextline);
                     ///<END OF PROBLEM DEFINITION>
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
 
                     ///<BEGINNING OF REGION DEFINITION>
 
-                    byte red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Red", "Region");
-                    byte green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Red", "Region");
-                    byte blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Red", "Region");
-                    Color tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Red", "Region"),
+                    byte red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Red", "Region");
+                    byte green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Red", "Region");
+                    byte blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Red", "Region");
+                    Color tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Red", "Region"),
                                                red, green, blue);
                     ColorList.Clear();
                     ColorList.Add(tm);
                     RegionMesh.SetColor(tm);
                     /// Read the X Regions
-                    regionMesh.Nregx = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Nregx", "Geometry");
+                    regionMesh.Nregx = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Nregx", "Geometry");
                     for (int i = 0; i < regionMesh.Nregx; i++)
                     {
                         Region tp = new Region();
-                        tp.Start = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Start", "Region X Geometry");
-                        tp.End = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "End", "Region X Geometry");
-                        tp.Exp = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Exp", "Region X Geometry");
-                        tp.Autof = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Autof", "Region X Geometry");
-                        tp.Nvol = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Nvol", "Region X Geometry");
+                        tp.Start = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Start", "Region X Geometry");
+                        tp.End = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "End", "Region X Geometry");
+                        tp.Exp = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Exp", "Region X Geometry");
+                        tp.Autof = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Autof", "Region X Geometry");
+                        tp.Nvol = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Nvol", "Region X Geometry");
                         tp.Vol = new double[tp.Nvol];
                         if (tp.Autof != 1)
                         {
                             for (int j = 0; j < tp.Nvol; j++)
                             {
-                                tp.Vol[j] = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Control Volume", "Region X Geometry");
+                                tp.Vol[j] = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Control Volume", "Region X Geometry");
                             }
                         }
                         else
@@ -3439,24 +3439,24 @@ namespace CFD0_Project
                         }
                         regionMesh.Regx.Add(tp);
                     }
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     /// Read the Y regions
-                    regionMesh.Nregy = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Nregy", "Geometry");
+                    regionMesh.Nregy = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Nregy", "Geometry");
                     for (int i = 0; i < regionMesh.Nregy; i++)
                     {
                         Region tp = new Region();
-                        tp.Start = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Start", "Region Y Geometry");
-                        tp.End = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "End", "Region Y Geometry");
-                        tp.Exp = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Exp", "Region Y Geometry");
-                        tp.Autof = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Autof", "Region Y Geometry");
-                        tp.Nvol = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Nvol", "Region Y Geometry");
+                        tp.Start = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Start", "Region Y Geometry");
+                        tp.End = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "End", "Region Y Geometry");
+                        tp.Exp = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Exp", "Region Y Geometry");
+                        tp.Autof = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Autof", "Region Y Geometry");
+                        tp.Nvol = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Nvol", "Region Y Geometry");
                         tp.Vol = new double[tp.Nvol];
                         if (tp.Autof != 1)
                         {
                             for (int j = 0; j < tp.Nvol; j++)
                             {
-                                tp.Vol[j] = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Control Volume", "Region Y Geometry");
+                                tp.Vol[j] = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Control Volume", "Region Y Geometry");
                             }
                         }
                         else
@@ -3465,24 +3465,24 @@ namespace CFD0_Project
                         }
                         regionMesh.Regy.Add(tp);
                     }
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     /// Read the Z regions
-                    regionMesh.Nregz = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Nregz", "Geometry");
+                    regionMesh.Nregz = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Nregz", "Geometry");
                     for (int i = 0; i < regionMesh.Nregz; i++)
                     {
                         Region tp = new Region();
-                        tp.Start = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Start", "Region Z Geometry");
-                        tp.End = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "End", "Region Z Geometry");
-                        tp.Exp = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Exp", "Region Z Geometry");
-                        tp.Autof = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Autof", "Region Z Geometry");
-                        tp.Nvol = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Nvol", "Region Z Geometry");
+                        tp.Start = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Start", "Region Z Geometry");
+                        tp.End = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "End", "Region Z Geometry");
+                        tp.Exp = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Exp", "Region Z Geometry");
+                        tp.Autof = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Autof", "Region Z Geometry");
+                        tp.Nvol = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Nvol", "Region Z Geometry");
                         tp.Vol = new double[tp.Nvol];
                         if (tp.Autof != 1)
                         {
                             for (int j = 0; j < tp.Nvol; j++)
                             {
-                                tp.Vol[j] = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Control Volume", "Region Z Geometry");
+                                tp.Vol[j] = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Control Volume", "Region Z Geometry");
                             }
                         }
                         else
@@ -3491,264 +3491,264 @@ namespace CFD0_Project
                         }
                         regionMesh.Regz.Add(tp);
                     }
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     this.regionMesh.fromRegions();
                     ///<END OF REGION DEFINITION>
                     ///<BEGINNING OF BOUNDARIES>
                     ///INLETS
-                    int icount = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "icount", "Inlets");
+                    int icount = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "icount", "Inlets");
                     for (int i = 0; i < icount; i++)
                     {
                         Inlet tp = new Inlet();
-                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Red number", "Inlets");
-                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Green number", "Inlets");
-                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Blue number", "Inlets");
-                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Alpha number", "Inlets"),
+                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Red number", "Inlets");
+                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Green number", "Inlets");
+                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Blue number", "Inlets");
+                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Alpha number", "Inlets"),
                                                    red, green, blue);
                         if (!ColorList.Contains(tm))
                         {
                             ColorList.Add(tm);
                         }
                         tp.SetColor(tm);
-                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Display mode", "Inlets");
-                        tp.ibtype = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "BCType", "Inlets");
-                        tp.imtype = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "InletYpe", "Inlets");
-                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "int_defx", "Inlets");
-                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defy", "Inlets");
-                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defz", "Inlets");
-                        tp.ip = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "ip", "Inlets");
-                        tp.it = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "it", "Inlets");
-                        tp.ic1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Contam1", "Inlets");
-                        tp.ic2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam2", "Inlets");
-                        tp.ic3 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam3", "Inlets");
-                        tp.ic4 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam4", "Inlets");
-                        tp.ic5 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam5", "Inlets");
-                        tp.icoe = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "icoe", "Inlets");
-                        tp.iexp = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "iexp", "Inlets");
-                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "x1", "Inlets");
-                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "x2", "Inlets");
-                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y1", "Inlets");
-                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y2", "Inlets");
-                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z1", "Inlets");
-                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z2", "Inlets");
-                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
-                        tp.iu = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "iu", "Inlets");
-                        tp.iv = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "iv", "Inlets");
-                        tp.iw = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "iw", "Inlets");
-                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.ONSAMELINE);
-                        tp.im = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "im", "Inlets");
+                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Display mode", "Inlets");
+                        tp.ibtype = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "BCType", "Inlets");
+                        tp.imtype = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "InletYpe", "Inlets");
+                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "int_defx", "Inlets");
+                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defy", "Inlets");
+                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defz", "Inlets");
+                        tp.ip = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "ip", "Inlets");
+                        tp.it = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "it", "Inlets");
+                        tp.ic1 = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Contam1", "Inlets");
+                        tp.ic2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam2", "Inlets");
+                        tp.ic3 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam3", "Inlets");
+                        tp.ic4 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam4", "Inlets");
+                        tp.ic5 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam5", "Inlets");
+                        tp.icoe = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "icoe", "Inlets");
+                        tp.iexp = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "iexp", "Inlets");
+                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "x1", "Inlets");
+                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "x2", "Inlets") - (tp.enum_defx == Boundary.BDEFTYPE.D_VD ? tp.X1 : 0);
+                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y1", "Inlets");
+                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y2", "Inlets") - (tp.enum_defy == Boundary.BDEFTYPE.D_VD ? tp.Y1 : 0);
+                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z1", "Inlets");
+                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z2", "Inlets") - (tp.enum_defz == Boundary.BDEFTYPE.D_VD ? tp.Z1 : 0);
+                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                        tp.iu = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "iu", "Inlets");
+                        tp.iv = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "iv", "Inlets");
+                        tp.iw = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "iw", "Inlets");
+                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.nextword);
+                        tp.im = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "im", "Inlets");
                         Inlets.Add(tp);
                     }
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     /// OUTLETS
-                    int ocount = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "ocount", "Outlets");
+                    int ocount = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "ocount", "Outlets");
                     for (int i = 0; i < ocount; i++)
                     {
                         Outlet tp = new Outlet();
-                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Red number", "Outlets");
-                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Green number", "Outlets");
-                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Blue number", "Outlets");
-                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Alpha number", "Outlets"),
+                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Red number", "Outlets");
+                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Green number", "Outlets");
+                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Blue number", "Outlets");
+                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Alpha number", "Outlets"),
                                                    red, green, blue);
                         if (!ColorList.Contains(tm))
                         {
                             ColorList.Add(tm);
                         }
                         tp.SetColor(tm);
-                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Display mode", "Outlets");
-                        tp.obtype = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "BCType", "Outlets");
-                        tp.omtype = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "InletYpe", "Outlets");
-                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "int_defx", "Outlets");
-                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defy", "Outlets");
-                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defz", "Outlets");
-                        tp.op = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "op", "Outlets");
-                        tp.ot = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "ot", "Outlets");
-                        tp.oc1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Contam1", "Outlets");
-                        tp.oc2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam2", "Outlets");
-                        tp.oc3 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam3", "Outlets");
-                        tp.oc4 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam4", "Outlets");
-                        tp.oc5 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam5", "Outlets");
-                        tp.ocoe = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "ocoe", "Outlets");
-                        tp.oexp = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "oexp", "Outlets");
-                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "x1", "Outlets");
-                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "x2", "Outlets");
-                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y1", "Outlets");
-                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y2", "Outlets");
-                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z1", "Outlets");
-                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z2", "Outlets");
-                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
-                        tp.ou = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "ou", "Outlets");
-                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.ONSAMELINE);
-                        tp.om = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "om", "Outlets");
+                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Display mode", "Outlets");
+                        tp.obtype = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "BCType", "Outlets");
+                        tp.omtype = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "InletYpe", "Outlets");
+                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "int_defx", "Outlets");
+                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defy", "Outlets");
+                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defz", "Outlets");
+                        tp.op = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "op", "Outlets");
+                        tp.ot = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "ot", "Outlets");
+                        tp.oc1 = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Contam1", "Outlets");
+                        tp.oc2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam2", "Outlets");
+                        tp.oc3 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam3", "Outlets");
+                        tp.oc4 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam4", "Outlets");
+                        tp.oc5 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam5", "Outlets");
+                        tp.ocoe = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "ocoe", "Outlets");
+                        tp.oexp = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "oexp", "Outlets");
+                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "x1", "Outlets");
+                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "x2", "Outlets") - (tp.enum_defx == Boundary.BDEFTYPE.D_VD ? tp.X1 : 0);
+                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y1", "Outlets");
+                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y2", "Outlets") - (tp.enum_defy == Boundary.BDEFTYPE.D_VD ? tp.Y1 : 0);
+                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z1", "Outlets");
+                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z2", "Outlets") - (tp.enum_defz == Boundary.BDEFTYPE.D_VD ? tp.Z1 : 0);
+                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                        tp.ou = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "ou", "Outlets");
+                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.nextword);
+                        tp.om = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "om", "Outlets");
                         Outlets.Add(tp);
                     }
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     /// BLOCKAGES
-                    int bcount = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "bcount", "Blockages");
+                    int bcount = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "bcount", "Blockages");
                     for (int i = 0; i < bcount; i++)
                     {
                         Blockage tp = new Blockage();
-                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Red number", "Blockages");
-                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Green number", "Blockages");
-                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Blue number", "Blockages");
-                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Alpha number", "Blockages"),
+                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Red number", "Blockages");
+                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Green number", "Blockages");
+                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Blue number", "Blockages");
+                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Alpha number", "Blockages"),
                                                    red, green, blue);
                         if (!ColorList.Contains(tm))
                         {
                             ColorList.Add(tm);
                         }
                         tp.SetColor(tm);
-                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Display mode", "Blockages");
-                        tp.bktype = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "InletYpe", "Blockages") - 1;
-                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "int_defx", "Blockages");
-                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defy", "Blockages");
-                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defz", "Blockages");
-                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.ONSAMELINE);
-                        tp.tt = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "tt", "Blockages");
-                        tp.bc1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Contam1", "Blockages");
-                        tp.bc2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam2", "Blockages");
-                        tp.bc3 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam3", "Blockages");
-                        tp.bc4 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam4", "Blockages");
-                        tp.bc5 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Contam5", "Blockages");
-                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "x1", "Blockages");
-                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "x2", "Blockages");
-                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y1", "Blockages");
-                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y2", "Blockages");
-                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z1", "Blockages");
-                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z2", "Blockages");
-                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
+                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Display mode", "Blockages");
+                        tp.bktype = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "InletYpe", "Blockages") - 1;
+                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "int_defx", "Blockages");
+                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defy", "Blockages");
+                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defz", "Blockages");
+                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.nextword);
+                        tp.tt = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "tt", "Blockages");
+                        tp.bc1 = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Contam1", "Blockages");
+                        tp.bc2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam2", "Blockages");
+                        tp.bc3 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam3", "Blockages");
+                        tp.bc4 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam4", "Blockages");
+                        tp.bc5 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Contam5", "Blockages");
+                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "x1", "Blockages");
+                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "x2", "Blockages") - (tp.enum_defx == Boundary.BDEFTYPE.D_VD ? tp.X1 : 0);
+                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y1", "Blockages");
+                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y2", "Blockages") - (tp.enum_defy == Boundary.BDEFTYPE.D_VD ? tp.Y1 : 0);
+                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z1", "Blockages");
+                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z2", "Blockages") - (tp.enum_defz == Boundary.BDEFTYPE.D_VD ? tp.Z1 : 0);
+                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
                         Blockages.Add(tp);
                     }
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     /// WALLS
-                    int wcount = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "wcount", "Walls");
+                    int wcount = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "wcount", "Walls");
                     for (int i = 0; i < wcount; i++)
                     {
                         Wall tp = new Wall();
-                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Red number", "Walls");
-                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Green number", "Walls");
-                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Blue number", "Walls");
-                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Alpha number", "Walls"),
+                        tp.Active = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                        red = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Red number", "Walls");
+                        green = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Green number", "Walls");
+                        blue = (byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Blue number", "Walls");
+                        tm = Color.FromArgb((byte)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Alpha number", "Walls"),
                                                    red, green, blue);
                         if (!ColorList.Contains(tm))
                         {
                             ColorList.Add(tm);
                         }
                         tp.SetColor(tm);
-                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Display mode", "Walls");
-                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "int_defx", "Walls");
-                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defy", "Walls");
-                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_defz", "Walls");
-                        tp.int_thermal = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "int_thermal", "Walls");
-                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.ONSAMELINE);
-                        tp.tt = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "tt", "Walls");
-                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "x1", "Walls");
-                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "x2", "Walls");
-                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y1", "Walls");
-                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "y2", "Walls");
-                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z1", "Walls");
-                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "z2", "Walls");
-                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
+                        tp.VisualMode = (Cube3D.VisualModes)wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Display mode", "Walls");
+                        tp.int_defx = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "int_defx", "Walls");
+                        tp.int_defy = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defy", "Walls");
+                        tp.int_defz = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_defz", "Walls");
+                        tp.int_thermal = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "int_thermal", "Walls");
+                        tp.name = wr.ReadString(clsBribemexReader.ReadTypes.nextword);
+                        tp.tt = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "tt", "Walls");
+                        tp.X1 = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "x1", "Walls");
+                        tp.X2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "x2", "Walls") - (tp.enum_defx == Boundary.BDEFTYPE.D_VD ? tp.X1 : 0);
+                        tp.Y1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y1", "Walls");
+                        tp.Y2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "y2", "Walls") - (tp.enum_defy == Boundary.BDEFTYPE.D_VD ? tp.Y1 : 0);
+                        tp.Z1 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z1", "Walls");
+                        tp.Z2 = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "z2", "Walls") - (tp.enum_defz == Boundary.BDEFTYPE.D_VD ? tp.Z1 : 0);
+                        tp.IsDeletable = wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
                         Walls.Add(tp);
                     }
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     /////<END OF BOUNDARIES>
                     ///<START OF SIMULATION CONTROL>
-                    SimParams.Airflow.X.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Airflow.X.Conv", "SimControl");
-                    SimParams.Airflow.Y.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Y.Conv", "SimControl");
-                    SimParams.Airflow.Z.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Z.Conv", "SimControl");
-                    simParams.St.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "St.Conv", "SimControl");
-                    simParams.Sc1.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc1.Conv", "SimControl");
-                    simParams.St.Initial = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "St.Initial", "SimControl");
-                    simParams.Trefmax = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Trefmax", "SimControl");
-                    wr.ReadBoolean(clsBribemexReader.ReadTypes.ONSAMELINE);
-                    simParams.Airflow.X.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Airflow.X.Minimum", "SimControl");
-                    simParams.Airflow.X.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.X.Maximum", "SimControl");
-                    simParams.Airflow.Y.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Y.Minimum", "SimControl");
-                    simParams.Airflow.Y.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Y.Maximum", "SimControl");
-                    simParams.Airflow.Z.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Z.Minimum", "SimControl");
-                    simParams.Airflow.Z.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Z.Maximum", "SimControl");
-                    simParams.St.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "St.Minimum", "SimControl");
-                    simParams.St.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "st.Maximum", "SimControl");
-                    simParams.Airflow.X.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Airflow.X.Urf", "SimControl");
-                    simParams.Airflow.Y.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Y.Urf", "SimControl");
-                    simParams.Airflow.Z.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Z.Urf", "SimControl");
-                    simParams.Sp.Urfp = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sp.Urf", "SimControl");
-                    simParams.St.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "St.Urf", "SimControl");
-                    simParams.Sek.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sek.Urf", "SimControl");
-                    simParams.Sed.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sed.Urf", "SimControl");
-                    simParams.Sc1.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc1.Urf", "SimControl");
-                    simParams.Airflow.X.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Airflow.X.Fts", "SimControl");
-                    simParams.Airflow.Y.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Y.Fts", "SimControl");
-                    simParams.Airflow.Z.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Z.Fts", "SimControl");
-                    simParams.St.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "St.Fts", "SimControl");
-                    simParams.Sek.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sek.Fts", "SimControl");
-                    simParams.Sed.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sed.Fts", "SimControl");
-                    simParams.Sc1.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc1.Fts", "SimControl");
-                    simParams.Modifyout = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                    simParams.Ftch = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Ftch", "SimControl");
-                    simParams.Airflow.X.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.X.Fts", "SimControl");
-                    simParams.Airflow.Y.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Y.Fts", "SimControl");
-                    simParams.Airflow.Z.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Airflow.Z.Fts", "SimControl");
-                    simParams.St.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "St.Fts", "SimControl");
-                    simParams.Sek.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sek.Fts", "SimControl");
-                    simParams.Sed.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sed.Fts", "SimControl");
-                    simParams.Sc1.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Sc1.Fts", "SimControl");
-                    simParams.Pf = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Pf", "SimControl");
-                    simParams.Usemidmon = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                    simParams.Imon = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Imon", "SimControl");
-                    simParams.Jmon = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Jmon", "SimControl");
-                    simParams.Kmon = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Kmon", "SimControl");
-                    simParams.Usemidpref = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                    simParams.Ipref = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Ipref", "SimControl");
-                    simParams.Jpref = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Jpref", "SimControl");
-                    simParams.Kpref = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Kpref", "SimControl");
-                    simParams.Oif = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "Oif", "SimControl");
-                    simParams.Oil = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Oil", "SimControl");
-                    simParams.Ois = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Ois", "SimControl");
-                    simParams.Ojf = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Ojf", "SimControl");
-                    simParams.Ojl = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Ojl", "SimControl");
-                    simParams.Ojs = wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "Ojs", "SimControl");
-                    int count = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "xSlicesCount", "SimControl");
+                    SimParams.Airflow.X.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Airflow.X.Conv", "SimControl");
+                    SimParams.Airflow.Y.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Airflow.Y.Conv", "SimControl");
+                    SimParams.Airflow.Z.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Airflow.Z.Conv", "SimControl");
+                    simParams.St.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "St.Conv", "SimControl");
+                    simParams.Sc1.Conv = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Sc1.Conv", "SimControl");
+                    simParams.St.Initial = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "St.Initial", "SimControl");
+                    simParams.Trefmax = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Trefmax", "SimControl");
+                    wr.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                    simParams.Airflow.X.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Airflow.X.Minimum", "SimControl");
+                    simParams.Airflow.X.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.X.Maximum", "SimControl");
+                    simParams.Airflow.Y.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Y.Minimum", "SimControl");
+                    simParams.Airflow.Y.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Y.Maximum", "SimControl");
+                    simParams.Airflow.Z.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Z.Minimum", "SimControl");
+                    simParams.Airflow.Z.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Z.Maximum", "SimControl");
+                    simParams.St.Minimum = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "St.Minimum", "SimControl");
+                    simParams.St.Maximum = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "st.Maximum", "SimControl");
+                    simParams.Airflow.X.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Airflow.X.Urf", "SimControl");
+                    simParams.Airflow.Y.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Y.Urf", "SimControl");
+                    simParams.Airflow.Z.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Z.Urf", "SimControl");
+                    simParams.Sp.Urfp = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sp.Urf", "SimControl");
+                    simParams.St.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "St.Urf", "SimControl");
+                    simParams.Sek.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sek.Urf", "SimControl");
+                    simParams.Sed.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sed.Urf", "SimControl");
+                    simParams.Sc1.Urf = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sc1.Urf", "SimControl");
+                    simParams.Airflow.X.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Airflow.X.Fts", "SimControl");
+                    simParams.Airflow.Y.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Y.Fts", "SimControl");
+                    simParams.Airflow.Z.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Z.Fts", "SimControl");
+                    simParams.St.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "St.Fts", "SimControl");
+                    simParams.Sek.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sek.Fts", "SimControl");
+                    simParams.Sed.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sed.Fts", "SimControl");
+                    simParams.Sc1.Fts = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sc1.Fts", "SimControl");
+                    simParams.Modifyout = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                    simParams.Ftch = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Ftch", "SimControl");
+                    simParams.Airflow.X.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.X.Fts", "SimControl");
+                    simParams.Airflow.Y.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Y.Fts", "SimControl");
+                    simParams.Airflow.Z.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Airflow.Z.Fts", "SimControl");
+                    simParams.St.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "St.Fts", "SimControl");
+                    simParams.Sek.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sek.Fts", "SimControl");
+                    simParams.Sed.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sed.Fts", "SimControl");
+                    simParams.Sc1.Ii = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Sc1.Fts", "SimControl");
+                    simParams.Pf = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Pf", "SimControl");
+                    simParams.Usemidmon = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                    simParams.Imon = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Imon", "SimControl");
+                    simParams.Jmon = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Jmon", "SimControl");
+                    simParams.Kmon = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Kmon", "SimControl");
+                    simParams.Usemidpref = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                    simParams.Ipref = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Ipref", "SimControl");
+                    simParams.Jpref = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Jpref", "SimControl");
+                    simParams.Kpref = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Kpref", "SimControl");
+                    simParams.Oif = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "Oif", "SimControl");
+                    simParams.Oil = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Oil", "SimControl");
+                    simParams.Ois = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Ois", "SimControl");
+                    simParams.Ojf = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Ojf", "SimControl");
+                    simParams.Ojl = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Ojl", "SimControl");
+                    simParams.Ojs = wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Ojs", "SimControl");
+                    int count = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "xSlicesCount", "SimControl");
                     for (int i = 0; i < count; i++)
                     {
-                        xSlices.Add(wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "x Slice", "SimControl") - 1);
+                        xSlices.Add(wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "x Slice", "SimControl") - 1);
                     }
-                    count = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "ySlicesCount", "SimControl");
+                    count = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "ySlicesCount", "SimControl");
                     for (int i = 0; i < count; i++)
                     {
-                        ySlices.Add(wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "y Slice", "SimControl") - 1);
+                        ySlices.Add(wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "y Slice", "SimControl") - 1);
                     }
-                    count = wr.ReadInteger(clsBribemexReader.ReadTypes.ATLINESTART, "zSlicesCount", "SimControl");
+                    count = wr.ReadInteger(clsBribemexReader.ReadTypes.firstwordnextline, "zSlicesCount", "SimControl");
                     for (int i = 0; i < count; i++)
                     {
-                        zSlices.Add(wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "z Slice", "SimControl") - 1);
+                        zSlices.Add(wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "z Slice", "SimControl") - 1);
                     }
-                    simParams.Restart = wr.ReadBoolean(clsBribemexReader.ReadTypes.ATLINESTART);
-                    wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "CreateWPPC", "SimControl");
-                    wr.ReadInteger(clsBribemexReader.ReadTypes.ONSAMELINE, "OutputTypes", "SimControl");
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    simParams.Restart = wr.ReadBoolean(clsBribemexReader.ReadTypes.firstwordnextline);
+                    wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "CreateWPPC", "SimControl");
+                    wr.ReadInteger(clsBribemexReader.ReadTypes.nextword, "OutputTypes", "SimControl");
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
                     ///<END OF SIMULATION CONTROL>
 
                     ///<START OF MATERIAL ISSUES>
-                    simParams.Amp = wr.ReadDouble(clsBribemexReader.ReadTypes.ATLINESTART, "Ambient Pressure", "SimControl");
-                    simParams.Density = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Reference Density", "SimControl");
-                    wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Operating Density", "SimControl");
-                    simParams.Nu = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Kinematic Viscosity", "SimControl");
-                    simParams.Cp = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Conductivity", "SimControl");
-                    simParams.Spec = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Specific Heat", "SimControl");
-                    simParams.Apr = wr.ReadDouble(clsBribemexReader.ReadTypes.ONSAMELINE, "Prandtl Number for Air", "SimControl");
-                    if (wr.ReadString(clsBribemexReader.ReadTypes.ATLINESTART) != "-999")
+                    simParams.Amp = wr.ReadDouble(clsBribemexReader.ReadTypes.firstwordnextline, "Ambient Pressure", "SimControl");
+                    simParams.Density = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Reference Density", "SimControl");
+                    wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Operating Density", "SimControl");
+                    simParams.Nu = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Kinematic Viscosity", "SimControl");
+                    simParams.Cp = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Conductivity", "SimControl");
+                    simParams.Spec = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Specific Heat", "SimControl");
+                    simParams.Apr = wr.ReadDouble(clsBribemexReader.ReadTypes.nextword, "Prandtl Number for Air", "SimControl");
+                    if (wr.ReadString(clsBribemexReader.ReadTypes.firstwordnextline) != "-999")
                         return true;
 
 

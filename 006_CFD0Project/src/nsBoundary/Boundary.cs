@@ -28,10 +28,19 @@ namespace CFD0_Project.nsBoundary
         public enum BEDMODE : int
         {
             B_INVALID = 1,
-            B_I = 2,
-            B_O = 3,
-            B_W = 5,
-            B_B = 6,
+            INLET = 2,
+            OUTLET = 3,
+            WALL = 5,
+            BLOCKAGE = 6,
+        }
+        public enum BEDOFVALS : int
+        {
+            STARTEND,
+            STARTSIZE,
+            VALUE,
+            BEGINNING,
+            END,
+            CENTER
         }
 
         private int Inty;
@@ -196,10 +205,10 @@ namespace CFD0_Project.nsBoundary
             {
                 switch (Type)
                 {
-                    case BEDMODE.B_B: return "Blockage";
-                    case BEDMODE.B_I: return "Inlet";
-                    case BEDMODE.B_O: return "Outlet";
-                    case BEDMODE.B_W: return "Wall";
+                    case BEDMODE.BLOCKAGE: return "Blockage";
+                    case BEDMODE.INLET: return "Inlet";
+                    case BEDMODE.OUTLET: return "Outlet";
+                    case BEDMODE.WALL: return "Wall";
                     default: return "Invalid";
                 }
             }
@@ -243,7 +252,7 @@ namespace CFD0_Project.nsBoundary
                     return x1;
             }
         }
-        public double ResultY1(double North, double South)
+        public double ResultY1(double South, double North)
         {
             switch (Defy)
             {
@@ -256,7 +265,7 @@ namespace CFD0_Project.nsBoundary
                     return y1;
             }
         }
-        public double ResultY2(double North, double South)
+        public double ResultY2(double South, double North)
         {
             switch (Defy)
             {
@@ -275,7 +284,7 @@ namespace CFD0_Project.nsBoundary
                     return y1;
             }
         }
-        public double ResultZ1(double Top, double Bottom)
+        public double ResultZ1(double Bottom, double Top)
         {
             switch (Defz)
             {
@@ -288,7 +297,7 @@ namespace CFD0_Project.nsBoundary
                     return z1;
             }
         }
-        public double ResultZ2(double Top, double Bottom)
+        public double ResultZ2(double Bottom, double Top)
         {
             switch (Defz)
             {
@@ -372,7 +381,7 @@ namespace CFD0_Project.nsBoundary
             enum_defx = BDEFTYPE.D_VV;
             enum_defy = BDEFTYPE.D_VV;
             enum_defz = BDEFTYPE.D_VV;
-            type = BEDMODE.B_I;
+            type = BEDMODE.INLET;
             Imtype = 1;
             icoe = 1;
             iexp = 1;
@@ -438,7 +447,7 @@ namespace CFD0_Project.nsBoundary
             enum_defx = BDEFTYPE.D_VV;
             enum_defy = BDEFTYPE.D_VV;
             enum_defz = BDEFTYPE.D_VV;
-            type = BEDMODE.B_O;
+            type = BEDMODE.OUTLET;
             omtype = 1;
             obtype = 0;
             oexp = 1;
@@ -495,7 +504,7 @@ namespace CFD0_Project.nsBoundary
             enum_defy = BDEFTYPE.D_VV;
             enum_defz = BDEFTYPE.D_VV;
             enum_thermal = THERMALTYPE.T_FIRST;
-            type = BEDMODE.B_W;
+            type = BEDMODE.WALL;
         }
 
         public Wall Copy()
