@@ -1,6 +1,7 @@
 using CFD0_Project;
 using CFD0_Project.nsMesh;
 using CFD0_Project.nsVar;
+using OpenGLViewModel;
 using OpenGLViewModel._3D;
 using OpenTK;
 using ShapePrimitives;
@@ -645,7 +646,7 @@ namespace CFD0_Editor
                                         }
 
                                         //Assign the properties of the new plane or recycled plane
-                                        p1.PlaneAxis = Plane3D.PlaneAxes.x;
+                                        p1.PlaneAxis = Plane3D.PlaneAxes.X;
                                         p1.X1 = (float)CFD0prj.RegionMesh.Centx[slice];
                                         p1.Y1 = (float)CFD0prj.RegionMesh.Centy[j];
                                         p1.Y2 = (float)CFD0prj.RegionMesh.Centy[j + 1];
@@ -730,7 +731,7 @@ namespace CFD0_Editor
                                         }
 
                                         //Assign the properties of the new plane or recycled plane
-                                        p1.PlaneAxis = Plane3D.PlaneAxes.y;
+                                        p1.PlaneAxis = Plane3D.PlaneAxes.Y;
                                         p1.X1 = (float)CFD0prj.RegionMesh.Centx[i];
                                         p1.X2 = (float)CFD0prj.RegionMesh.Centx[i + 1];
                                         p1.Z1 = (float)CFD0prj.RegionMesh.Centz[k];
@@ -815,7 +816,7 @@ namespace CFD0_Editor
                                         }
 
                                         //Assign the properties of the new plane or recycled plane
-                                        p1.PlaneAxis = Plane3D.PlaneAxes.z;
+                                        p1.PlaneAxis = Plane3D.PlaneAxes.Z;
                                         p1.X1 = (float)CFD0prj.RegionMesh.Centx[i];
                                         p1.X2 = (float)CFD0prj.RegionMesh.Centx[i + 1];
                                         p1.Y1 = (float)CFD0prj.RegionMesh.Centy[j];

@@ -148,14 +148,16 @@ namespace ShapePrimitives
 				Clicked(this);
 			}
 		}
+		private string tooltip;
 		public string Tooltip
 		{
 			get
 			{
-				return null;
+				return tooltip;
 			}
 			set
 			{
+				tooltip = value;
 			}
 		}
 	}

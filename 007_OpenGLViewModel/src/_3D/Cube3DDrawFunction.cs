@@ -2,10 +2,8 @@ using System;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Input;
-using ShapePrimitives.ShapeClasses;
 using ShapePrimitives._3D;
 using ShapePrimitives;
-using ShapePrimitives._2D;
 
 namespace OpenGLViewModel._3D
 {
@@ -34,7 +32,7 @@ namespace OpenGLViewModel._3D
             float b = cube3D.b;
             float a = cube3D.a;
 
-            if (cube3D.VisualMode == Cube3D.VisualModes.Shaded)
+            if (cube3D.VisualMode == Cube3D.VisualModes.Solid)
             {
                 bool DrawNormals = true;
 
@@ -165,7 +163,7 @@ namespace OpenGLViewModel._3D
                 GL.End();
                 return;
             }
-            else if (cube3D.VisualMode == Cube3D.VisualModes.Transparent)
+            else if (cube3D.VisualMode == Cube3D.VisualModes.WireFrame)
             {
                 GL.LineWidth(2);
                 GL.Begin(BeginMode.Lines);

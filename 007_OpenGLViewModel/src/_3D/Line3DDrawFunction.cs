@@ -1,10 +1,8 @@
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Input;
-using ShapePrimitives.ShapeClasses;
 using ShapePrimitives._3D;
 using ShapePrimitives;
-using ShapePrimitives._2D;
 
 namespace OpenGLViewModel._3D
 {

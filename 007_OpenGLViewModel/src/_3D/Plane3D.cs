@@ -1,11 +1,9 @@
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Input;
-using ShapePrimitives.ShapeClasses;
 using ShapePrimitives._3D;
 using System.Windows.Media;
 using ShapePrimitives;
-using ShapePrimitives._2D;
 
 namespace OpenGLViewModel._3D
 {

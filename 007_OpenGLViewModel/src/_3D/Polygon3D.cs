@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.Input;
-using ShapePrimitives.ShapeClasses;
 using ShapePrimitives._3D;
 using ShapePrimitives;
-using ShapePrimitives._2D;
 
 namespace OpenGLViewModel._3D
 {
