@@ -10,7 +10,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using CFD0_Editor.Boundaries;
 using CFD0_Project.nsBoundary;
-using ShapePrimitives.ShapeSystemModels;
 
 namespace CFD0_Editor
     {

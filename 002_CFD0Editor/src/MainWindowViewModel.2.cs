@@ -687,10 +687,10 @@ namespace CFD0_Editor
                                         float c1, c2, c3, c4;
                                         if (FloodPlotMaxValue == FloodPlotMinValue)
                                         {
-                                            c1 = 1f;
-                                            c2 = 1f;
-                                            c3 = 1f;
-                                            c4 = 1f;
+                                            Color1 = PlotUnderColor;
+                                            Color2 = PlotUnderColor;
+                                            Color3 = PlotUnderColor;
+                                            Color4 = PlotUnderColor;
                                         }
                                         else
                                         {
@@ -772,10 +772,10 @@ namespace CFD0_Editor
                                         float c1, c2, c3, c4;
                                         if (FloodPlotMaxValue == FloodPlotMinValue)
                                         {
-                                            c1 = 1f;
-                                            c2 = 1f;
-                                            c3 = 1f;
-                                            c4 = 1f;
+                                            Color1 = PlotUnderColor;
+                                            Color2 = PlotUnderColor;
+                                            Color3 = PlotUnderColor;
+                                            Color4 = PlotUnderColor;
                                         }
                                         else
                                         {

@@ -166,15 +166,15 @@ namespace CFD0_Editor
                { MinZ = (Bounds as ShapePrimitives._3D.Cube3D).Z2; }
             }
 
-            BoundingBoxMin = new Vector3((float)MaxX, (float)MaxY, (float)MaxZ);
-            BoundingBoxMax = new Vector3((float)MinX, (float)MinY, (float)MinZ);
+            BoundingBoxMax = new Vector3((float)MaxX, (float)MaxY, (float)MaxZ);
+            BoundingBoxMin = new Vector3((float)MinX, (float)MinY, (float)MinZ);
          }
          else
          {
-            BoundingBoxMin = new Vector3((float)Math.Max(CFD0prj.RegionMesh.Xextx, CFD0prj.RegionMesh.Nextx),
+            BoundingBoxMax = new Vector3((float)Math.Max(CFD0prj.RegionMesh.Xextx, CFD0prj.RegionMesh.Nextx),
                                          (float)Math.Max(CFD0prj.RegionMesh.Xexty, CFD0prj.RegionMesh.Nexty),
                                          (float)Math.Max(CFD0prj.RegionMesh.Xextz, CFD0prj.RegionMesh.Nextz));
-            BoundingBoxMax = new Vector3((float)Math.Min(CFD0prj.RegionMesh.Xextx, CFD0prj.RegionMesh.Nextx),
+            BoundingBoxMin = new Vector3((float)Math.Min(CFD0prj.RegionMesh.Xextx, CFD0prj.RegionMesh.Nextx),
                                          (float)Math.Min(CFD0prj.RegionMesh.Xexty, CFD0prj.RegionMesh.Nexty),
                                          (float)Math.Min(CFD0prj.RegionMesh.Xextz, CFD0prj.RegionMesh.Nextz));
          }

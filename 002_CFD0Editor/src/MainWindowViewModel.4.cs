@@ -257,10 +257,10 @@ namespace CFD0_Editor
                         }
                         break;
                     case PopupUse.VectorScale:
-                        PopupCV = ((double)PickerSliderValue / 10d).ToString("g4");
+                        PopupCV = PickerSliderValue.ToString("g4");
                         break;
                     case PopupUse.VectorSkip:
-                        PopupCV = ((double)PickerSliderValue - 1d).ToString("g4");
+                        PopupCV = PickerSliderValue.ToString("g4");
                         break;
                     case PopupUse.FloodCV:
                         switch (FloodPlotDimension)

@@ -274,8 +274,8 @@ namespace CFD0_Editor
 				return;
 
 			popupUse = PopupUse.VectorSkip;
-			PickerSliderMaximum = 11;
-			PickerSliderMinimum = 1;
+			PickerSliderMaximum = 10;
+			PickerSliderMinimum = 0;
 
 			PickerSliderValue = CellsToSkip;
 
