@@ -2702,19 +2702,19 @@ namespace Contam_Results_Viewer
                     }
                     switch (dir)
                     {
-                        case ContamBase.nsIcons.Path.path_direction.South:
-                        case ContamBase.nsIcons.Path.path_direction.Down:
+                        case ContamBase.nsIcons.Path.path_direction.NtoS:
+                        case ContamBase.nsIcons.Path.path_direction.down:
                             ((PathResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.down,AnimController);
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.North:
-                        case ContamBase.nsIcons.Path.path_direction.Up:
+                        case ContamBase.nsIcons.Path.path_direction.StoN:
+                        case ContamBase.nsIcons.Path.path_direction.up:
                             ((PathResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.up, AnimController);
 
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.West:
+                        case ContamBase.nsIcons.Path.path_direction.EtoW:
                             ((PathResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.left, AnimController);
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.East:
+                        case ContamBase.nsIcons.Path.path_direction.WtoE:
                             ((PathResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.right, AnimController);
 
                             break;
@@ -2766,19 +2766,19 @@ namespace Contam_Results_Viewer
                     }
                     switch (dir)
                     {
-                        case ContamBase.nsIcons.Path.path_direction.South:
-                        case ContamBase.nsIcons.Path.path_direction.Down:
+                        case ContamBase.nsIcons.Path.path_direction.NtoS:
+                        case ContamBase.nsIcons.Path.path_direction.down:
                             ((TerminalResultOutlinePolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.down,AnimController);
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.North:
-                        case ContamBase.nsIcons.Path.path_direction.Up:
+                        case ContamBase.nsIcons.Path.path_direction.StoN:
+                        case ContamBase.nsIcons.Path.path_direction.up:
                             ((TerminalResultOutlinePolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.up, AnimController);
 
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.West:
+                        case ContamBase.nsIcons.Path.path_direction.EtoW:
                             ((TerminalResultOutlinePolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.left, AnimController);
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.East:
+                        case ContamBase.nsIcons.Path.path_direction.WtoE:
                             ((TerminalResultOutlinePolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.right, AnimController);
 
                             break;
@@ -2830,19 +2830,19 @@ namespace Contam_Results_Viewer
                     }
                     switch (dir)
                     {
-                        case ContamBase.nsIcons.Path.path_direction.South:
-                        case ContamBase.nsIcons.Path.path_direction.Down:
+                        case ContamBase.nsIcons.Path.path_direction.NtoS:
+                        case ContamBase.nsIcons.Path.path_direction.down:
                             ((DuctResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.down,AnimController);
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.North:
-                        case ContamBase.nsIcons.Path.path_direction.Up:
+                        case ContamBase.nsIcons.Path.path_direction.StoN:
+                        case ContamBase.nsIcons.Path.path_direction.up:
                             ((DuctResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.up, AnimController);
 
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.West:
+                        case ContamBase.nsIcons.Path.path_direction.EtoW:
                             ((DuctResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.left, AnimController);
                             break;
-                        case ContamBase.nsIcons.Path.path_direction.East:
+                        case ContamBase.nsIcons.Path.path_direction.WtoE:
                             ((DuctResultOutlinedPolygon)ArrowDisplay).ChangeArrowDirection(FlowResultArrow.ArrowDirections.right, AnimController);
 
                             break;
@@ -2878,34 +2878,34 @@ namespace Contam_Results_Viewer
                         double SelectedConc;
                         switch (SelectedElement.GetConcUnitType())
                         {
-                            case ContamBase.nsUnits.UnitTypes.ConcentrationM:
+                            case ContamBase.nsUnits.UnitTypes.Concentration_M:
                                 UnitStr = UnitString.ConcentrationM[(int)SelectedElement.DefaultConcentrationUnits];
-                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_M(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.From_Metric);
+                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_M(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
                                 break;
-                            case ContamBase.nsUnits.UnitTypes.ConcentrationMD:
+                            case ContamBase.nsUnits.UnitTypes.Concentration_MD:
                                 UnitStr = UnitString.ConcentrationMD[(int)SelectedElement.DefaultConcentrationUnits];
-                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.UnitConvert_All(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.From_Metric);
+                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.UnitConvert_All(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
                                 break;
-                            case ContamBase.nsUnits.UnitTypes.ConcentrationMP:
+                            case ContamBase.nsUnits.UnitTypes.Concentration_MP:
                                 UnitStr = UnitString.ConcentrationMP[(int)SelectedElement.DefaultConcentrationUnits];
-                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_MP(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.From_Metric);
+                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_MP(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
                                 break;
                             default:
                                 UnitStr = UnitString.ConcentrationMDP[(int)SelectedElement.DefaultConcentrationUnits];
-                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.UnitConvert_All(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.From_Metric);
+                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.UnitConvert_All(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
                                 break;
-                            case ContamBase.nsUnits.UnitTypes.ConcentrationP:
+                            case ContamBase.nsUnits.UnitTypes.Concentration_P:
                                 UnitStr = UnitString.ConcentrationP[(int)SelectedElement.DefaultConcentrationUnits];
-                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_P(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.From_Metric);
+                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_P(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
                                 break;
-                            case ContamBase.nsUnits.UnitTypes.ConcentrationN:
+                            case ContamBase.nsUnits.UnitTypes.Concentration_N:
                                 UnitStr = UnitString.ConcentrationN[(int)SelectedElement.DefaultConcentrationUnits];
-                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_N(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.From_Metric);
+                                SelectedConc = ContamBase.nsUnits.ConcentrationConverter.Unit_Convert_N(project.ambt.ConcentrationResults[MainWindowViewModel.ContamNumber - 1], SelectedElement.DefaultConcentrationUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
                                 break;
                         }
                         oCmbtxt = ((ContamBase.nsElements.BaseElement)SelectedElement).Name + ": " + ContamBase.nsUnits.NumberFormater.Format(SelectedConc) + " " + UnitStr + System.Environment.NewLine;
                 }
-                return "Ambient" + System.Environment.NewLine + oCmbtxt + "T: " + ContamBase.nsUnits.NumberFormater.Format(ContamBase.nsUnits.TemperatureConverter.UnitConvert(project.ambt.TemperatureResult, project.TemperatureUnits, ContamBase.nsUnits.UnitDirection.From_Metric)) + " " + UnitString.Temperature[(int)project.TemperatureUnits] + System.Environment.NewLine + "P: " + ContamBase.nsUnits.NumberFormater.Format(ContamBase.nsUnits.PressureConverter.UnitConvert(project.ambt.PressureResult, project.PressureUnits, ContamBase.nsUnits.UnitDirection.From_Metric)) + " " + UnitString.Pressure[(int)project.PressureUnits];
+                return "Ambient" + System.Environment.NewLine + oCmbtxt + "T: " + ContamBase.nsUnits.NumberFormater.Format(ContamBase.nsUnits.TemperatureConverter.UnitConvert(project.ambt.TemperatureResult, project.TemperatureUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base)) + " " + UnitString.Temperature[(int)project.TemperatureUnits] + System.Environment.NewLine + "P: " + ContamBase.nsUnits.NumberFormater.Format(ContamBase.nsUnits.PressureConverter.UnitConvert(project.ambt.PressureResult, project.PressureUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base)) + " " + UnitString.Pressure[(int)project.PressureUnits];
             }
             set
             {

@@ -4,7 +4,7 @@ using System.Windows;
 using ContamBase;
 using ContamBase.nsElements;
 using ContamBase.nsUnits;
-using ContamRVSimReader;
+using static Contam_Results_Viewer.ContamRVSimReader;
 using MVVMClasses.nsViewModel;
 using Point = System.Windows.Point;
 
@@ -444,7 +444,7 @@ namespace Contam_Results_Viewer
                 ContamLocationType = "Junction";
                 ContamLocation = CurrentContam.MaxCCZoneNumber.ToString();
             }
-            else if (CurrentContam.MaxCCLocationType == ContamRVSpecies.MaxCCLocationTypes.Junction)
+            else if (CurrentContam.MaxCCLocationType == ContamRVSpecies.MaxCCLocationTypes.Zone)
             {
                 ContamLocationType = "Zone";
                 ContamLocation = project.ZoneList[CurrentContam.MaxCCZoneNumber].Name;
@@ -462,19 +462,19 @@ namespace Contam_Results_Viewer
             var ct = CurrentContam.GetConcUnitType();
             switch (ct)
             {
-                case UnitTypes.ConcentrationM:
+                case UnitTypes.Concentration_M:
                     NextUnitsArray = u.ConcentrationM;
                     break;
-                case UnitTypes.ConcentrationMDP:
+                case UnitTypes.Concentration_MDP:
                     NextUnitsArray = u.ConcentrationMDP;
                     break;
-                case UnitTypes.ConcentrationMD:
+                case UnitTypes.Concentration_MD:
                     NextUnitsArray = u.ConcentrationMD;
                     break;
-                case UnitTypes.ConcentrationMP:
+                case UnitTypes.Concentration_MP:
                     NextUnitsArray = u.ConcentrationMP;
                     break;
-                case UnitTypes.ConcentrationP:
+                case UnitTypes.Concentration_P:
                     NextUnitsArray = u.ConcentrationP;
                     break;
                 default:
@@ -511,11 +511,11 @@ namespace Contam_Results_Viewer
             ConcentrationConverter.SpeciesForConversion = CurrentContam;
             ContamRangeMaxString =
                 NumberFormater.Format(ConcentrationConverter.UnitConvert(ContamRangeMax, CurrentContam.DefaultConcentrationUnits,
-                                                                     UnitDirection.FromSi));
+                                                                     UnitDirection.base_to_non_base));
             ConcentrationConverter.SpeciesForConversion = CurrentContam;
             ContamRangeMinString =
                 NumberFormater.Format(ConcentrationConverter.UnitConvert(ContamRangeMin, CurrentContam.DefaultConcentrationUnits,
-                                                                     UnitDirection.FromSi));
+                                                                     UnitDirection.base_to_non_base));
         }
         internal void IncrementNumberOfContamRanges()
         {
@@ -543,9 +543,9 @@ namespace Contam_Results_Viewer
                 return;
             }
             ConcentrationConverter.SpeciesForConversion = CurrentContam;
-            ContamRangeMax = ConcentrationConverter.UnitConvert(tmpR2, CurrentContam.DefaultConcentrationUnits, UnitDirection.ToSi);
+            ContamRangeMax = ConcentrationConverter.UnitConvert(tmpR2, CurrentContam.DefaultConcentrationUnits, UnitDirection.non_base_to_base);
             ConcentrationConverter.SpeciesForConversion = CurrentContam;
-            ContamRangeMin = ConcentrationConverter.UnitConvert(tmpR1, CurrentContam.DefaultConcentrationUnits, UnitDirection.ToSi);
+            ContamRangeMin = ConcentrationConverter.UnitConvert(tmpR1, CurrentContam.DefaultConcentrationUnits, UnitDirection.non_base_to_base);
             ContamRangeChanged(CurrentContamRanges().Count - 1);
         }
         #endregion Results
@@ -642,7 +642,7 @@ namespace Contam_Results_Viewer
             {
                 densityRangeMax = value;
                 DensityRangeMaxString = NumberFormater.Format(DensityConverter.UnitConvert(DensityRangeMax, project.DensityUnits,
-                                                                                        UnitDirection.FromSi));
+                                                                                        UnitDirection.base_to_non_base));
             }
         }
         public double DensityRangeMin
@@ -652,7 +652,7 @@ namespace Contam_Results_Viewer
             {
                 densityRangeMin = value;
                 DensityRangeMinString = NumberFormater.Format(DensityConverter.UnitConvert(DensityRangeMin, project.DensityUnits,
-                                                                    UnitDirection.FromSi));
+                                                                    UnitDirection.base_to_non_base));
             }
         }
         public ObservableCollection<Range> DensityRangeList
@@ -691,9 +691,9 @@ namespace Contam_Results_Viewer
                 r.Units = project.DensityUnits;
             }
             DensityRangeMaxString = NumberFormater.Format(DensityConverter.UnitConvert(DensityRangeMax, project.DensityUnits,
-                                                                                        UnitDirection.FromSi));
+                                                                                        UnitDirection.base_to_non_base));
             DensityRangeMinString = NumberFormater.Format(DensityConverter.UnitConvert(DensityRangeMin, project.DensityUnits,
-                                                                    UnitDirection.FromSi));
+                                                                    UnitDirection.base_to_non_base));
         }
         internal void IncrementNumberOfDensityRanges()
         {
@@ -720,8 +720,8 @@ namespace Contam_Results_Viewer
             {
                 return;
             }
-            DensityRangeMax = DensityConverter.UnitConvert(tmpR2, project.DensityUnits, UnitDirection.ToSi);
-            DensityRangeMin = DensityConverter.UnitConvert(tmpR1, project.DensityUnits, UnitDirection.ToSi);
+            DensityRangeMax = DensityConverter.UnitConvert(tmpR2, project.DensityUnits, UnitDirection.non_base_to_base);
+            DensityRangeMin = DensityConverter.UnitConvert(tmpR1, project.DensityUnits, UnitDirection.non_base_to_base);
             DensityRangeChanged(DensityRangeList.Count - 1);
         }
         #endregion Density
@@ -818,7 +818,7 @@ namespace Contam_Results_Viewer
             {
                 temperatureRangeMax = value;
                 TemperatureRangeMaxString = NumberFormater.Format(TemperatureConverter.UnitConvert(TemperatureRangeMax,
-                                                        project.TemperatureUnits, UnitDirection.FromSi));
+                                                        project.TemperatureUnits, UnitDirection.base_to_non_base));
             }
         }
         public double TemperatureRangeMin
@@ -828,7 +828,7 @@ namespace Contam_Results_Viewer
             {
                 temperatureRangeMin = value;
                 TemperatureRangeMinString = NumberFormater.Format(TemperatureConverter.UnitConvert(TemperatureRangeMin,
-                                                        project.TemperatureUnits, UnitDirection.FromSi));
+                                                        project.TemperatureUnits, UnitDirection.base_to_non_base));
             }
         }
         public ObservableCollection<Range> TemperatureRangeList
@@ -868,9 +868,9 @@ namespace Contam_Results_Viewer
                 r.Units = project.TemperatureUnits;
             }
             TemperatureRangeMaxString = NumberFormater.Format(TemperatureConverter.UnitConvert(TemperatureRangeMax,
-                                                    project.TemperatureUnits, UnitDirection.FromSi));
+                                                    project.TemperatureUnits, UnitDirection.base_to_non_base));
             TemperatureRangeMinString = NumberFormater.Format(TemperatureConverter.UnitConvert(TemperatureRangeMin,
-                                                    project.TemperatureUnits, UnitDirection.FromSi));
+                                                    project.TemperatureUnits, UnitDirection.base_to_non_base));
         }
         internal void IncrementNumberOfTemperatureRanges()
         {
@@ -897,8 +897,8 @@ namespace Contam_Results_Viewer
             {
                 return;
             }
-            TemperatureRangeMax = TemperatureConverter.UnitConvert(tmpR2, project.TemperatureUnits, UnitDirection.ToSi);
-            TemperatureRangeMin = TemperatureConverter.UnitConvert(tmpR1, project.TemperatureUnits, UnitDirection.ToSi);
+            TemperatureRangeMax = TemperatureConverter.UnitConvert(tmpR2, project.TemperatureUnits, UnitDirection.non_base_to_base);
+            TemperatureRangeMin = TemperatureConverter.UnitConvert(tmpR1, project.TemperatureUnits, UnitDirection.non_base_to_base);
             TemperatureRangeChanged(TemperatureRangeList.Count - 1);
         }
         #endregion Temperature
@@ -1040,7 +1040,7 @@ namespace Contam_Results_Viewer
             {
                 airflowRangeMax = value;
                 AirflowRangeMaxString = NumberFormater.Format(FlowConverter.UnitConvert(AirflowRangeMax, project.FlowUnits,
-                                                                                        UnitDirection.FromSi));
+                                                                                        UnitDirection.base_to_non_base));
             }
         }
         public double AirflowRangeMin
@@ -1050,7 +1050,7 @@ namespace Contam_Results_Viewer
             {
                 airflowRangeMin = value;
                 AirflowRangeMinString = NumberFormater.Format(FlowConverter.UnitConvert(AirflowRangeMin, project.FlowUnits,
-                                                                    UnitDirection.FromSi));
+                                                                    UnitDirection.base_to_non_base));
             }
         }
         public ObservableCollection<Range> AirflowRangeList
@@ -1065,7 +1065,7 @@ namespace Contam_Results_Viewer
         private void ShowAirflowResultsAnalysis()
         {
             AirflowMaxRate = NumberFormater.Format(FlowConverter.UnitConvert(MaxFlowInfo.MaxFlow, project.FlowUnits,
-                                                                           UnitDirection.FromSi));
+                                                                           UnitDirection.base_to_non_base));
             AirflowLevelName = MaxFlowInfo.MaxFlowLevelName;
             AirflowDate = MaxFlowInfo.MaxFlowDate;
             if (MaxFlowInfo.MaxFlowType == MaxFlowInfo.enuMaxType.duct)
@@ -1113,9 +1113,9 @@ namespace Contam_Results_Viewer
             }
             ShowAirflowResultsAnalysis();
             AirflowRangeMaxString = NumberFormater.Format(FlowConverter.UnitConvert(AirflowRangeMax, project.FlowUnits,
-                                                                                    UnitDirection.FromSi));
+                                                                                    UnitDirection.base_to_non_base));
             AirflowRangeMinString = NumberFormater.Format(FlowConverter.UnitConvert(AirflowRangeMin, project.FlowUnits,
-                                                                UnitDirection.FromSi));
+                                                                UnitDirection.base_to_non_base));
         }
         internal void IncrementNumberOfAirflowRanges()
         {
@@ -1142,8 +1142,8 @@ namespace Contam_Results_Viewer
             {
                 return;
             }
-            AirflowRangeMax = FlowConverter.UnitConvert(tmpR2, project.FlowUnits, UnitDirection.ToSi);
-            AirflowRangeMin = FlowConverter.UnitConvert(tmpR1, project.FlowUnits, UnitDirection.ToSi);
+            AirflowRangeMax = FlowConverter.UnitConvert(tmpR2, project.FlowUnits, UnitDirection.non_base_to_base);
+            AirflowRangeMin = FlowConverter.UnitConvert(tmpR1, project.FlowUnits, UnitDirection.non_base_to_base);
             AirflowRangeChanged(AirflowRangeList.Count - 1);
         }
         #endregion Airflow
@@ -1276,7 +1276,7 @@ namespace Contam_Results_Viewer
             {
                 pressureRangeMax = value;
                 PressureRangeMaxString = NumberFormater.Format(PressureConverter.UnitConvert(PressureRangeMax, project.PressureUnits,
-                                                                    UnitDirection.FromSi));
+                                                                    UnitDirection.base_to_non_base));
             }
         }
         public ObservableCollection<Range> PressureRangeList
@@ -1291,7 +1291,7 @@ namespace Contam_Results_Viewer
         private void ShowPressureResultsAnalysis()
         {
             PressureMax = NumberFormater.Format(PressureConverter.UnitConvert(MaxPressureInfo.MaxAbs, project.PressureUnits,
-                                                                   UnitDirection.FromSi));
+                                                                   UnitDirection.base_to_non_base));
             PressureLevelName = MaxPressureInfo.MaxLevelName;
             PressureDate = MaxPressureInfo.MaxDate;
             PressureLocationType = "Zone";
@@ -1326,7 +1326,7 @@ namespace Contam_Results_Viewer
             }
             ShowPressureResultsAnalysis();
             PressureRangeMaxString = NumberFormater.Format(PressureConverter.UnitConvert(PressureRangeMax, project.PressureUnits,
-                                                                                    UnitDirection.FromSi));
+                                                                                    UnitDirection.base_to_non_base));
         }
         internal void IncrementNumberOfPressureRanges()
         {
@@ -1352,7 +1352,7 @@ namespace Contam_Results_Viewer
             {
                 return;
             }
-            PressureRangeMax = PressureConverter.UnitConvert(tmpR1, project.PressureUnits, UnitDirection.ToSi);
+            PressureRangeMax = PressureConverter.UnitConvert(tmpR1, project.PressureUnits, UnitDirection.non_base_to_base);
             PressureRangeChanged(PressureRangeList.Count / 2);
         }
         #endregion Pressure

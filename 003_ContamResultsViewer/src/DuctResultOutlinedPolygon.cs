@@ -1,7 +1,7 @@
 namespace Contam_Results_Viewer
 {
     using ContamBase.nsIcons;
-    using ContamBase.nsIcons.Path;
+    using static ContamBase.nsIcons.Path;
     using ContamBase.nsUnits;
     using OpenGLViewModel;
     using OpenTK;
@@ -31,7 +31,7 @@ namespace Contam_Results_Viewer
                 if (Duct.Flow0Result < 0)
                     FlowDirection += 3;
 
-                if (FlowDirection > path_direction.downABCD)
+                if (FlowDirection > path_direction.down)
                     FlowDirection -= 6; 
 
                 path_direction PressureDirection = Duct.dir;
@@ -40,26 +40,26 @@ namespace Contam_Results_Viewer
                 if (Duct.PressureDiffResult < 0)
                     PressureDirection += 3;
 
-                if (PressureDirection > path_direction.downABCD)
+                if (PressureDirection > path_direction.down)
                     PressureDirection -= 6; 
 
                 switch (FlowDirection)
                 {
-                    case path_direction.downAB: FlowDir = "V"; break;
-                    case path_direction.downABCD: FlowDir = "V"; break;
-                    case path_direction.horizCD: FlowDir = "<"; break;
-                    case path_direction.upAB: FlowDir = "^"; break;
-                    case path_direction.upABCD: FlowDir = "^"; break;
+                    case path_direction.NtoS: FlowDir = "V"; break;
+                    case path_direction.down: FlowDir = "V"; break;
+                    case path_direction.EtoW: FlowDir = "<"; break;
+                    case path_direction.StoN: FlowDir = "^"; break;
+                    case path_direction.up: FlowDir = "^"; break;
                     default: FlowDir = ">"; break;
                 }
 
                 switch (PressureDirection)
                 {
-                    case path_direction.downAB: PressDir = "V"; break;
-                    case path_direction.downABCD: PressDir = "V"; break;
-                    case path_direction.horizCD: PressDir = "<"; break;
-                    case path_direction.upAB: PressDir = "^"; break;
-                    case path_direction.upABCD: PressDir = "^"; break;
+                    case path_direction.NtoS: PressDir = "V"; break;
+                    case path_direction.down: PressDir = "V"; break;
+                    case path_direction.EtoW: PressDir = "<"; break;
+                    case path_direction.StoN: PressDir = "^"; break;
+                    case path_direction.up: PressDir = "^"; break;
                     default: PressDir = ">"; break;
                 }
 
@@ -68,7 +68,7 @@ namespace Contam_Results_Viewer
                     normalizedflowresult *= -1;
 
                 normalizedflowresult = FlowConverter.UnitConvert
-                    (normalizedflowresult, MainWindowViewModel.project.FlowUnits, UnitDirection.OutFromSIUnit);
+                    (normalizedflowresult, MainWindowViewModel.project.FlowUnits, UnitDirection.base_to_non_base);
 
                 double normalizedPdResult = Duct.PressureDiffResult;
 
@@ -76,7 +76,7 @@ namespace Contam_Results_Viewer
                     normalizedPdResult *= -1;
 
                 normalizedPdResult = PressureDiffConverter.UnitConvert
-                    (normalizedPdResult, MainWindowViewModel.project.PressureDiffUnits, UnitDirection.OutFromSIUnit);
+                    (normalizedPdResult, MainWindowViewModel.project.PressureDiffUnits, UnitDirection.base_to_non_base);
 
                 return "Duct" + " (" + Duct.nr.ToString() + ")" + System.Environment.NewLine +
                        "Flow: " + FlowDir +

@@ -18,13 +18,13 @@ namespace Contam_Results_Viewer
                 double normalizedDenResult;
 
                 normalizedTempResult = TemperatureConverter.UnitConvert
-                    ((double)Jct.TemperatureResult, MainWindowViewModel.project.TemperatureUnits, UnitDirection.OutFromSIUnit);
+                    ((double)Jct.TemperatureResult, MainWindowViewModel.project.TemperatureUnits, UnitDirection.base_to_non_base);
 
                 normalizedPressResult = PressureConverter.UnitConvert
-                    ((double)Jct.PressureResult, MainWindowViewModel.project.PressureUnits, UnitDirection.OutFromSIUnit);
+                    ((double)Jct.PressureResult, MainWindowViewModel.project.PressureUnits, UnitDirection.base_to_non_base);
 
                 normalizedDenResult = DensityConverter.UnitConvert
-                    ((double)Jct.DensityResult, MainWindowViewModel.project.DensityUnits, UnitDirection.OutFromSIUnit);
+                    ((double)Jct.DensityResult, MainWindowViewModel.project.DensityUnits, UnitDirection.base_to_non_base);
 
                 return "Junction" + " (" + Jct.nr.ToString() + ")" + System.Environment.NewLine +
                        "T: " + NumberFormater.Format(normalizedTempResult) + " " + UnitsInStrings.Temperature[(int)MainWindowViewModel.project.TemperatureUnits] + System.Environment.NewLine +

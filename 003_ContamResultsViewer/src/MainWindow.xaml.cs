@@ -399,14 +399,14 @@ namespace Contam_Results_Viewer
 		{
 			if (MainWindowViewModel.project != null)
 			{
-				if (vm.PlayingState == MainWindowViewModel.ePlayState.Playing)
+				if (vm.PlayingState == MainWindowViewModel.PlayingStates.Playing || playerPlaying)	//opening the menu has paused it
 				{
-					playerPlaying = true;
+					playerPlaying = false;
 					vm.Pause();
 				}
 				else
 				{
-					playerPlaying = false;
+					playerPlaying = true;
                     vm.Play();
                 }
             }
@@ -646,7 +646,7 @@ namespace Contam_Results_Viewer
 		{
 			if (MainWindowViewModel.project != null)
 			{
-				if (vm.PlayingState == MainWindowViewModel.ePlayState.Playing)
+				if (vm.PlayingState == MainWindowViewModel.PlayingStates.Playing)
 				{
 					playerPlaying = false;
 					vm.Pause();
@@ -825,7 +825,7 @@ namespace Contam_Results_Viewer
 				}
 
 				//read the rxr file
-				if (vm.RxrFileName.Length > 0 && MainWindowViewModel.project.Results.ReadRxr(vm.RxrFileName, MainWindowViewModel.project.ZoneList))
+				if (vm.RxrFileName.Length > 0 && !MainWindowViewModel.project.Results.ReadRxr(vm.RxrFileName, MainWindowViewModel.project.ZoneList))
 				{
 
 					//get sim file name and append .rz1, then see if it exists.  If it doesn't exist, and rz1 file isn't in results dir, then setup open file dialog
@@ -838,7 +838,7 @@ namespace Contam_Results_Viewer
 						openFileDialog.Title = "Select a RZ1 file.";
 						openFileDialog.Filter = "Contam 1D results file (*.rz1)|*.rz1";
 						openFileDialog.FilterIndex = 1;
-						openFileDialog.FileName = openFileDialog.FileName.Substring(0, openFileDialog.FileName.Length - 4) + ".rz1";
+						openFileDialog.FileName = vm.RxrFileName.Substring(0, vm.RxrFileName.Length - 4) + ".rz1";
 						bool? result = openFileDialog.ShowDialog();
 						if (result != null && result == true)
 						{
@@ -883,7 +883,7 @@ namespace Contam_Results_Viewer
 			//Takes the base path of assembly and puts in docs folder.  running under debugger it is doubtful
 			//it will be in the correct place.
 			Uri dateUri = new Uri(Assembly.GetEntryAssembly().CodeBase);
-			string strHelpPath = Path.GetDirectoryName(dateUri.LocalPath);
+			string strHelpPath = System.IO.Path.GetDirectoryName(dateUri.LocalPath);
 			strHelpPath += "\\ContamRV.htm";
 
 			try

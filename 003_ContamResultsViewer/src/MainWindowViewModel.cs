@@ -2,6 +2,7 @@ using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using System;
+using Boolean = System.Boolean;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -184,7 +185,7 @@ namespace Contam_Results_Viewer
             set
             {
                 _1DzoneFlag = value;
-                OnPropertyChanged("oneDZoneFlag");
+                OnPropertyChanged("oneDzoneFlag");
             }
         }
         private bool _1DZoneDisplay;
@@ -856,22 +857,22 @@ namespace Contam_Results_Viewer
 
                     switch (concUnitType)
                     {
-                        case UnitTypes.Mass:
+                        case UnitTypes.Concentration_M:
                             unit.Text = strs.ConcentrationM[unitType];
                             break;
-                        case UnitTypes.MassPerDryMass:
+                        case UnitTypes.Concentration_MD:
                             unit.Text = strs.ConcentrationMD[unitType];
                             break;
-                        case UnitTypes.MassPerParticle:
+                        case UnitTypes.Concentration_MP:
                             unit.Text = strs.ConcentrationMP[unitType];
                             break;
-                        case UnitTypes.MassPerDryParticle:
+                        case UnitTypes.Concentration_MDP:
                             unit.Text = strs.ConcentrationMDP[unitType];
                             break;
-                        case UnitTypes.Parts:
+                        case UnitTypes.Concentration_P:
                             unit.Text = strs.ConcentrationP[unitType];
                             break;
-                        case UnitTypes.Particles:
+                        case UnitTypes.Concentration_N:
                             unit.Text = strs.ConcentrationN[unitType];
                             break;
                     }
@@ -928,34 +929,34 @@ namespace Contam_Results_Viewer
                         ConcentrationConverter.SpeciesForConversion = cCurrentContam;
                         switch (concUnitType)
                         {
-                            case UnitTypes.Mass:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_M((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                            case UnitTypes.Concentration_M:
+                                tmpConverted = ConcentrationConverter.Unit_Convert_M((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                                 break;
-                            case UnitTypes.MassPerDryMass:
-                                tmpConverted = ConcentrationConverter.UnitConvert_All((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                            case UnitTypes.Concentration_MD:
+                                tmpConverted = ConcentrationConverter.UnitConvert_All((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                                 break;
-                            case UnitTypes.MassPerParticle:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_MP((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                            case UnitTypes.Concentration_MP:
+                                tmpConverted = ConcentrationConverter.Unit_Convert_MP((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                                 break;
                             default:
-                                tmpConverted = ConcentrationConverter.UnitConvert_All((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                                tmpConverted = ConcentrationConverter.UnitConvert_All((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                                 break;
-                            case UnitTypes.Parts:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_P((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                            case UnitTypes.Concentration_P:
+                                tmpConverted = ConcentrationConverter.Unit_Convert_P((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                                 break;
-                            case UnitTypes.Particles:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_N((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                            case UnitTypes.Concentration_N:
+                                tmpConverted = ConcentrationConverter.Unit_Convert_N((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                                 break;
                         }
                         break;
                     case BuildingSlice.eDisplayType.Pressures:
-                        tmpConverted = PressureConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                        tmpConverted = PressureConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                         break;
                     case BuildingSlice.eDisplayType.Density:
-                        tmpConverted = DensityConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                        tmpConverted = DensityConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                         break;
                     case BuildingSlice.eDisplayType.Temperatures:
-                        tmpConverted = TemperatureConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.REGNORM_OUT);
+                        tmpConverted = TemperatureConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
                         break;
                 }
 
@@ -1014,7 +1015,7 @@ namespace Contam_Results_Viewer
                     tmpText.SetDrawFunction(Text2DDrawFunction.Draw);
                     tmpText.Left = 28;
                     tmpText.Top = currentTop - 5;
-                    tmpText.Text = NumberFormater.Format(FlowConverter.UnitConvert((double)tmpRange.Bottom, project.FlowUnits, UnitDirection.REGNORM_OUT));
+                    tmpText.Text = NumberFormater.Format(FlowConverter.UnitConvert((double)tmpRange.Bottom, project.FlowUnits, UnitDirection.base_to_non_base));
 
                     Legend.IndividualThingsToDraw.Add(tmpText);
                 }
@@ -1569,28 +1570,28 @@ namespace Contam_Results_Viewer
                 using (StreamReader sr = new StreamReader(cfgFileName))
                 {
                     clsBribemexReader aReader = new clsBribemexReader(sr, false);
-                    string tmpStr = (aReader.ReadString(clsBribemexReader.ReadTypes.Valid));
+                    string tmpStr = (aReader.ReadString(clsBribemexReader.ReadTypes.nextword));
                     if (tmpStr == "ContamRV")
                     {
-                        tmpStr = (aReader.ReadString(clsBribemexReader.ReadTypes.Valid));
+                        tmpStr = (aReader.ReadString(clsBribemexReader.ReadTypes.nextword));
                         if (tmpStr != "3.0")
                         {
                             SetupDefaultRanges();
                             return;
                         }
 
-                        DisplayType = (BuildingSlice.eDisplayType)aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "Config File", "Display type setting");
-                        ShowPathFlows = aReader.ReadBoolean(clsBribemexReader.ReadTypes.Valid);
-                        ShowDuctFlows = aReader.ReadBoolean(clsBribemexReader.ReadTypes.Valid);
-                        ShowTermFlows = aReader.ReadBoolean(clsBribemexReader.ReadTypes.Valid);
+                        DisplayType = (BuildingSlice.eDisplayType)aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Config File", "Display type setting");
+                        ShowPathFlows = aReader.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                        ShowDuctFlows = aReader.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                        ShowTermFlows = aReader.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
 
-                        zoom = aReader.ReadSingle(clsBribemexReader.ReadTypes.Valid, "Config File", "Zoom Setting");
-                        AnimationEnabled = aReader.ReadBoolean(clsBribemexReader.ReadTypes.Valid);
-                        MinAnimationTime = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "Config File", "Animation/Play Speed");
+                        zoom = aReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "Config File", "Zoom Setting");
+                        AnimationEnabled = aReader.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
+                        MinAnimationTime = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Config File", "Animation/Play Speed");
 
-                        TimestepsToSkip = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "Config File", "Timesteps to Skip");
+                        TimestepsToSkip = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "Config File", "Timesteps to Skip");
 
-                        oneDZoneDisplay = aReader.ReadBoolean(clsBribemexReader.ReadTypes.Valid);
+                        oneDZoneDisplay = aReader.ReadBoolean(clsBribemexReader.ReadTypes.nextword);
 
 
 
@@ -1598,7 +1599,7 @@ namespace Contam_Results_Viewer
                         Range tmpRange;
                         int numRanges, red, green, blue;
 
-                        int tmpInt = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "number of contams", "");
+                        int tmpInt = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "number of contams", "");
 
                         for (int i = 0; i < project.ContamElements.nCtms; i++)
                         {
@@ -1611,7 +1612,7 @@ namespace Contam_Results_Viewer
 
                         for (int i = 0; i <= tmpInt - 1; i++)
                         {
-                            string currentName = aReader.ReadString(clsBribemexReader.ReadTypes.Valid);
+                            string currentName = aReader.ReadString(clsBribemexReader.ReadTypes.nextword);
                             int dtIndex = -1;
 
 
@@ -1624,15 +1625,15 @@ namespace Contam_Results_Viewer
                             }
 
 
-                            numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "number of ranges", "");
+                            numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "number of ranges", "");
                             for (int j = 1; j <= numRanges; j++)
                             {
                                 tmpRange = new Range();
-                                float tmpBottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.Valid, "bottom", "concentration range #" + j.ToString());
+                                float tmpBottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "bottom", "concentration range #" + j.ToString());
 
-                                red = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "red value", "concentration range #" + j.ToString());
-                                green = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "green value", "concentration range #" + j.ToString());
-                                blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "blue value", "concentration range #" + j.ToString());
+                                red = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "red value", "concentration range #" + j.ToString());
+                                green = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "green value", "concentration range #" + j.ToString());
+                                blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "blue value", "concentration range #" + j.ToString());
                                 tmpRange.PosColor = System.Windows.Media.Color.FromArgb(255, (byte)red, (byte)green, (byte)blue);
 
                                 if (dtIndex >= 0)
@@ -1650,12 +1651,12 @@ namespace Contam_Results_Viewer
                             {
                                 ContamRVSpecies tmpCon = (ContamRVSpecies)(project.ContamElements.getCtmByIndex(dtIndex));
 
-                                tmpCon.DefaultConcentrationUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.Valid, "Concentration Units", "");
+                                tmpCon.DefaultConcentrationUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "Concentration Units", "");
 
                             }
                             else
                             {
-                                aReader.ReadShort(clsBribemexReader.ReadTypes.Valid, "Concentration Units", "");
+                                aReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "Concentration Units", "");
                             }
 
 
@@ -1663,77 +1664,77 @@ namespace Contam_Results_Viewer
 
 
 
-                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "number of ranges", "");
+                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "number of ranges", "");
 
                         PressureRanges.Clear();
                         for (int j = 1; j <= numRanges; j++)
                         {
                             tmpRange = new Range();
                             tmpRange.UnitConverterFunction = ContamBase.nsUnits.PressureConverter.UnitConvert;
-                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.Valid, "bottom", "pressure range #" + j.ToString());
-                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "positive red value", "pressure range #" + j.ToString());
-                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "positive green value", "pressure range #" + j.ToString());
-                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "positive blue value", "pressure range #" + j.ToString());
+                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "bottom", "pressure range #" + j.ToString());
+                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "positive red value", "pressure range #" + j.ToString());
+                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "positive green value", "pressure range #" + j.ToString());
+                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "positive blue value", "pressure range #" + j.ToString());
                             tmpRange.PosColor = System.Windows.Media.Color.FromArgb(255, (byte)red, (byte)green, (byte)blue);
 
                             PressureRanges.Add(tmpRange);
                         }
 
-                        project.PressureUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.Valid, "Pressure Units", "");
+                        project.PressureUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "Pressure Units", "");
 
-                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "number of ranges", "");
+                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "number of ranges", "");
 
                         TemperatureRanges.Clear();
                         for (int j = 1; j <= numRanges; j++)
                         {
                             tmpRange = new Range();
                             tmpRange.UnitConverterFunction = ContamBase.nsUnits.TemperatureConverter.UnitConvert;
-                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.Valid, "bottom", "Temperature range #" + j.ToString());
-                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "red value", "Temperature range #" + j.ToString());
-                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "green value", "Temperature range #" + j.ToString());
-                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "blue value", "Temperature range #" + j.ToString());
+                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "bottom", "Temperature range #" + j.ToString());
+                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "red value", "Temperature range #" + j.ToString());
+                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "green value", "Temperature range #" + j.ToString());
+                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "blue value", "Temperature range #" + j.ToString());
                             tmpRange.PosColor = System.Windows.Media.Color.FromArgb(255, (byte)red, (byte)green, (byte)blue);
 
                             TemperatureRanges.Add(tmpRange);
                         }
 
-                        project.TemperatureUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.Valid, "Temperature Units", "");
+                        project.TemperatureUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "Temperature Units", "");
 
-                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "number of ranges", "");
+                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "number of ranges", "");
 
                         DensityRanges.Clear();
                         for (int j = 1; j <= numRanges; j++)
                         {
                             tmpRange = new Range();
                             tmpRange.UnitConverterFunction = ContamBase.nsUnits.DensityConverter.UnitConvert;
-                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.Valid, "bottom", "Density range #" + j.ToString());
-                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "red value", "Density range #" + j.ToString());
-                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "green value", "Density range #" + j.ToString());
-                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "blue value", "Density range #" + j.ToString());
+                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "bottom", "Density range #" + j.ToString());
+                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "red value", "Density range #" + j.ToString());
+                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "green value", "Density range #" + j.ToString());
+                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "blue value", "Density range #" + j.ToString());
                             tmpRange.PosColor = System.Windows.Media.Color.FromArgb(255, (byte)red, (byte)green, (byte)blue);
 
                             DensityRanges.Add(tmpRange);
                         }
 
-                        project.DensityUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.Valid, "Density Units", "");
+                        project.DensityUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "Density Units", "");
 
-                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "number of ranges", "");
+                        numRanges = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "number of ranges", "");
 
                         FlowRanges.Clear();
                         for (int j = 1; j <= numRanges; j++)
                         {
                             tmpRange = new Range();
                             tmpRange.UnitConverterFunction = ContamBase.nsUnits.FlowConverter.UnitConvert;
-                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.Valid, "bottom", "Flow range #" + j.ToString());
-                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "red value", "Flow range #" + j.ToString());
-                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "green value", "Flow range #" + j.ToString());
-                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.Valid, "blue value", "Flow range #" + j.ToString());
+                            tmpRange.Bottom = aReader.ReadSingle(clsBribemexReader.ReadTypes.nextword, "bottom", "Flow range #" + j.ToString());
+                            red = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "red value", "Flow range #" + j.ToString());
+                            green = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "green value", "Flow range #" + j.ToString());
+                            blue = aReader.ReadInteger(clsBribemexReader.ReadTypes.nextword, "blue value", "Flow range #" + j.ToString());
                             tmpRange.PosColor = System.Windows.Media.Color.FromArgb(255, (byte)red, (byte)green, (byte)blue);
 
                             FlowRanges.Add(tmpRange);
                         }
 
-                        project.FlowUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.Valid, "Flow Units", "");
+                        project.FlowUnits = aReader.ReadShort(clsBribemexReader.ReadTypes.nextword, "Flow Units", "");
 
                     }
                     else

@@ -4,7 +4,6 @@ using OpenTK;
 using OpenGLViewModel;
 using OpenTK.Graphics.OpenGL;
 using OpenGLViewModel._2D;
-using ContamBase.nsSettings;
 
 namespace Contam_Results_Viewer
 {
@@ -31,26 +30,26 @@ namespace Contam_Results_Viewer
                 ContamBase.nsIcons.Path.path_direction AFdir = Path.dir;
                 if (Path.Flow0Result < 0)
                     AFdir += 3;
-                if (AFdir > ContamBase.nsIcons.Path.path_direction.BI)
+                if (AFdir > ContamBase.nsIcons.Path.path_direction.down)
                     AFdir -= 6;
 
                 ContamBase.nsIcons.Path.path_direction Pdir =Path.dir;
                 if (Path.PressureDiffResult < 0)
                     Pdir += 3;
-                if (Pdir > ContamBase.nsIcons.Path.path_direction.BI)
+                if (Pdir > ContamBase.nsIcons.Path.path_direction.down)
                     Pdir -= 6;
 
                 switch (AFdir)
                 {
-                    case (ContamBase.nsIcons.Path.path_direction.vert):
-                    case (ContamBase.nsIcons.Path.path_direction.BO):
+                    case (ContamBase.nsIcons.Path.path_direction.down):
+                    case (ContamBase.nsIcons.Path.path_direction.NtoS):
                         airFlowDistribution = "V";
                         break;
-                    case (ContamBase.nsIcons.Path.path_direction.west):
+                    case (ContamBase.nsIcons.Path.path_direction.EtoW):
                         airFlowDistribution = "<";
                         break;
-                    case (ContamBase.nsIcons.Path.path_direction.north):
-                    case (ContamBase.nsIcons.Path.path_direction.in_vert):
+                    case (ContamBase.nsIcons.Path.path_direction.StoN):
+                    case (ContamBase.nsIcons.Path.path_direction.up):
                         airFlowDistribution = "^";
                         break;
                     default:
@@ -60,15 +59,15 @@ namespace Contam_Results_Viewer
 
                 switch (Pdir)
                 {
-                    case (ContamBase.nsIcons.Path.path_direction.vert):
-                    case (ContamBase.nsIcons.Path.path_direction.BO):
+                    case (ContamBase.nsIcons.Path.path_direction.down):
+                    case (ContamBase.nsIcons.Path.path_direction.NtoS):
                         pressureDifferenceDistribution = "V";
                         break;
-                    case (ContamBase.nsIcons.Path.path_direction.west):
+                    case (ContamBase.nsIcons.Path.path_direction.EtoW):
                         pressureDifferenceDistribution = "<";
                         break;
-                    case (ContamBase.nsIcons.Path.path_direction.north):
-                    case (ContamBase.nsIcons.Path.path_direction.in_vert):
+                    case (ContamBase.nsIcons.Path.path_direction.StoN):
+                    case (ContamBase.nsIcons.Path.path_direction.up):
                         pressureDifferenceDistribution = "^";
                         break;
                     default:
@@ -80,13 +79,13 @@ namespace Contam_Results_Viewer
                 double f = Path.Flow0Result;
                 if (f < 0)
                     f = -f;
-                f = ContamBase.nsUnits.FlowConverter.UnitConvert(f, MainWindowViewModel.project.FlowUnits, ContamBase.nsUnits.UnitDirection.from);
+                f = ContamBase.nsUnits.FlowConverter.UnitConvert(f, MainWindowViewModel.project.FlowUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
 
                 // Get Pressure Difference. Them convert it.
                 double PressureDiff = Path.PressureDiffResult;
                 if (PressureDiff < 0)
                     PressureDiff = -PressureDiff;
-                PressureDiff = ContamBase.nsUnits.PressureDiffConverter.UnitConvert(PressureDiff, MainWindowViewModel.project.PressureDiffUnits, ContamBase.nsUnits.UnitDirection.from);
+                PressureDiff = ContamBase.nsUnits.PressureDiffConverter.UnitConvert(PressureDiff, MainWindowViewModel.project.PressureDiffUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
 
                 return "Path (" + Path.nr.ToString() + ")" + System.Environment.NewLine + 
                     "Flow: " + airFlowDistribution + " " + ContamBase.nsUnits.NumberFormater.Format(f) + " " + u.Flow[MainWindowViewModel.project.FlowUnits] + System.Environment.NewLine +

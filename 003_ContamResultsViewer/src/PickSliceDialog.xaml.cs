@@ -5,9 +5,6 @@ using OpenTK.Graphics.OpenGL;
 using MVVMClasses;
 using OpenTK;
 using ContamBase.nsLevel;
-using ContamBase.nsShaftUnit;
-using ContamBase.nsShaftUnit.nsShaftUnitSlice;
-using ContamBase.nsShaftUnit.nsShftUnitCell;
 
 namespace Contam_Results_Viewer
 {

@@ -31,6 +31,7 @@ namespace Contam_Results_Viewer
             {
                 UnitConverterFunction = this.UnitConverterFunction,
                 SpeciesForConversion = this.SpeciesForConversion,
+                Units = this.Units,
                 Bottom = this.Bottom,
                 PosColor = this.PosColor
             };
@@ -52,7 +53,7 @@ namespace Contam_Results_Viewer
                 {
                     ConcentrationConverter.SpeciesForConversion = this.SpeciesForConversion;
                 }
-                this.BottomString = NumberFormater.Format( UnitConverterFunction(this.bottom, this.Units, UnitDirection.from));
+                this.BottomString = NumberFormater.Format( UnitConverterFunction(this.bottom, this.Units, UnitDirection.base_to_non_base));
             }
         }
 
@@ -72,7 +73,7 @@ namespace Contam_Results_Viewer
                 {
                     ConcentrationConverter.SpeciesForConversion = this.SpeciesForConversion;
                 }
-                this.BottomString = NumberFormater.Format(UnitConverterFunction(this.bottom, this.Units, UnitDirection.from));
+                this.BottomString = NumberFormater.Format(UnitConverterFunction(this.bottom, this.Units, UnitDirection.base_to_non_base));
                 this.OnPropertyChanged("Bottom");
             }
         }

@@ -26,25 +26,25 @@ namespace Contam_Results_Viewer
                 Path.path_direction FlowDir = Duct.dir;
                 if (Duct.Flow0Result < 0)
                     FlowDir += 3;
-                if (FlowDir > Path.path_direction.BI)
+                if (FlowDir > Path.path_direction.down)
                     FlowDir -= 6;
                 Path.path_direction PdDir = Duct.dir;
                 if (Duct.PressureDiffResult < 0)
                     PdDir += 3;
-                if (PdDir > Path.path_direction.BI)
+                if (PdDir > Path.path_direction.down)
                     PdDir -= 6;
 
                 switch (FlowDir)
                 {
-                    case (Path.path_direction.vert):
-                    case (Path.path_direction.BO):
+                    case (Path.path_direction.down):
+                    case (Path.path_direction.NtoS):
                         FlowDistribution = "V";
                         break;
-                    case (Path.path_direction.west):
+                    case (Path.path_direction.EtoW):
                         FlowDistribution = "<";
                         break;
-                    case (Path.path_direction.north):
-                    case (Path.path_direction.in_vert):
+                    case (Path.path_direction.StoN):
+                    case (Path.path_direction.up):
                         FlowDistribution = "^";
                         break;
                     default:
@@ -54,15 +54,15 @@ namespace Contam_Results_Viewer
 
                 switch (PdDir)
                 {
-                    case (Path.path_direction.vert):
-                    case (Path.path_direction.BO):
+                    case (Path.path_direction.down):
+                    case (Path.path_direction.NtoS):
                         PressureDifferenceDistribution = "V";
                         break;
-                    case (Path.path_direction.west):
+                    case (Path.path_direction.EtoW):
                         PressureDifferenceDistribution = "<";
                         break;
-                    case (Path.path_direction.north):
-                    case (Path.path_direction.in_vert):
+                    case (Path.path_direction.StoN):
+                    case (Path.path_direction.up):
                         PressureDifferenceDistribution = "^";
                         break;
                     default:
@@ -73,12 +73,12 @@ namespace Contam_Results_Viewer
                 double f = Duct.Flow0Result;
                 if (f < 0)
                     f = -f;
-                f = FlowConverter.UnitConvert(f, MainWindowViewModel.project.FlowUnits, ContamBase.nsUnits.UnitDirection.from);
+                f = FlowConverter.UnitConvert(f, MainWindowViewModel.project.FlowUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
 
                 double PressureDiff = Duct.PressureDiffResult;
                 if (PressureDiff < 0)
                     PressureDiff = -PressureDiff;
-                PressureDiff = PressureDiffConverter.UnitConvert(PressureDiff, MainWindowViewModel.project.PressureDiffUnits, ContamBase.nsUnits.UnitDirection.from);
+                PressureDiff = PressureDiffConverter.UnitConvert(PressureDiff, MainWindowViewModel.project.PressureDiffUnits, ContamBase.nsUnits.UnitDirection.base_to_non_base);
 
                 return "Duct (" + Duct.nr.ToString() + ")" + System.Environment.NewLine +
                     "Flow: " + FlowDistribution + " " + ContamBase.nsUnits.NumberFormater.Format(f) + " " + u.Flow[MainWindowViewModel.project.FlowUnits] + System.Environment.NewLine +
