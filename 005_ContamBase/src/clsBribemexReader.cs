@@ -145,7 +145,8 @@ namespace ContamBase
             if (Flag != ReadTypes.nextword && !bolNewLine)
             {
                 NextLine();
-                strBuilder.Length = 0;
+                if (Flag != ReadTypes.restofthisline)
+                    strBuilder.Length = 0;
                 bolNewLine = true;
             }
 

@@ -2,7 +2,7 @@ using System;
 
 namespace ContamBase;
 
-public class clsCtmFileDataPoint : IComparable<clsCtmFileDataPoint>
+public class clsCtmFileDataPoint : IComparable<clsCtmFileDataPoint>, IEquatable<clsCtmFileDataPoint>
 {
     public short date;
     public float conc;
@@ -32,5 +32,11 @@ public class clsCtmFileDataPoint : IComparable<clsCtmFileDataPoint>
         if (date > pt.date)
             return 1;
         return -1;
+    }
+
+    // the lists find a point by its date and time
+    bool IEquatable<clsCtmFileDataPoint>.Equals(clsCtmFileDataPoint pt)
+    {
+        return date == pt.date && time == pt.time;
     }
 }

@@ -1,3 +1,5 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("ContamTools.Tests")]
+
 namespace ContamBase
 {
     public partial class clsProject

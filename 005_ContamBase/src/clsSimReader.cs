@@ -824,10 +824,9 @@ namespace ContamBase
             {//set time step index outside of simulation overlaps a day, try going back a day
                 this.date--; 
                 if (date < 1) { date += 365; }
-                int previousTimeSteps = nstep;
                 nstep = this.set_day_ofst();
 
-                this.time_index = previousTimeSteps - 1;
+                this.time_index = nstep - 1; // last step of the day before
                 if (this.DateTimeValueChange != null) { this.DateTimeValueChange(this.date, this.time_index, this.BeginningOfDayString(), this.EndOfDayString(), this.nstep, this.EndOfSim()); }
                 return true;//return true, time step is finished
             }
@@ -1003,8 +1002,8 @@ namespace ContamBase
                 for (int current_time_index = 0; current_time_index <= this.nstep; current_time_index++)
                 {
 
-                    int day_number = this.date;
                     this.SetTimeIndex(current_time_index);
+                    int day_number = this.date; // the index past the day's last step moves to the next day
 
                     switch (data.dtype)
                     {
@@ -1535,7 +1534,7 @@ namespace ContamBase
                     n = this.FlowNodes[index];
                     if (n.Number == iconNumber && n.Type == ntype)
                     {
-                        return index + 1;
+                        return index; // node 0 is the ambient, which has no record
                     }
                 }
             }
@@ -1546,7 +1545,7 @@ namespace ContamBase
                     n = this.MassNodes[index];
                     if (n.Number == iconNumber && n.Type == ntype)
                     {
-                        return index + 1;
+                        return index;
                     }
                 }
             }
