@@ -1769,7 +1769,7 @@ namespace Contam_Results_Viewer
                     sw.WriteLine(Convert.ToInt32(ShowPathFlows).ToString() + " !Show Path Flows");
                     sw.WriteLine(Convert.ToInt32(ShowDuctFlows).ToString() + " !Show Duct Flows");
                     sw.WriteLine(Convert.ToInt32(ShowTermFlows).ToString() + " !Show Terminal Flows");
-                    sw.WriteLine(zoom.ToString() + " !Zoom ");
+                    sw.WriteLine(zoom.ToString(CultureInfo.InvariantCulture) + " !Zoom ");
                     sw.WriteLine(Convert.ToInt32(AnimationEnabled).ToString() + " !Animation Enabled");
                     sw.WriteLine(MinAnimationTime.ToString() + " !Animation/Play Speed");
                     sw.WriteLine(TimestepsToSkip.ToString() + " !TimeSteps to skip");
@@ -2043,7 +2043,7 @@ namespace Contam_Results_Viewer
             newSubMenu2.VerticalContentAlignment = VerticalAlignment.Center;
             if (firstLevel)
             {
-                newSubMenu2.Command = Contam_Results_Viewer.Commands.MainWindowCommandClass.commLevelUp;
+                newSubMenu2.InputGestureText = "Page Up"; //the key only: the Click already goes up, the command too would go up twice
             }
 
             LevelMenuItem.Items.Add(newSubMenu2);
@@ -2059,7 +2059,7 @@ namespace Contam_Results_Viewer
             newSubMenu3.VerticalContentAlignment = VerticalAlignment.Center;
             if (firstLevel)
             {
-                newSubMenu3.Command = Contam_Results_Viewer.Commands.MainWindowCommandClass.commLevelDown;
+                newSubMenu3.InputGestureText = "Page Down";
             }
             LevelMenuItem.Items.Add(newSubMenu3);
 
@@ -2122,6 +2122,8 @@ namespace Contam_Results_Viewer
 
                 ObservableCollection<Range> concenRanges = (cCurrentContam != null) ? cCurrentContam.ConcenRanges : null;
                 tmpControl.BuildingSlice.LoadSlice(project, curLevel, MaxCol, MaxRow, DisplayType, zoom, showPathFlows, showTermFlows, showDuctFlows, oneDZoneDisplay, concenRanges, AnimController);
+                tmpControl.CloseSlice += new BuildingSliceControl.CloseHandler(bsv_CloseSlice);
+                tmpControl.LevelChange += new BuildingSliceControl.LevelChangeHandler(SliceControl_LevelChange);
 
                 BuildingSliceControls.Insert(0, tmpControl);
             }
