@@ -2,7 +2,6 @@ using CFD0_Project;
 using CFD0_Project.nsBoundary;
 using CFD0_Project.nsVar;
 using ContamBase;
-using ContamBase.nsDate;
 using Microsoft.Win32;
 using OpenGLViewModel;
 using OpenGLViewModel._3D;
@@ -71,16 +70,17 @@ namespace CFD0_Editor
         private System.Drawing.Font HudLargeFont;
         private bool showLegend;
 
+        public bool ResultsAvailable { get; set; }
+        public float VectorMin { get; set; }
+        public float VectorMax { get; set; }
+        public float FloodMin { get; set; }
+        public float FloodMax { get; set; }
+        public double CurrentFloodControlVolume { get; set; }
+        public string CurrentDateTime { get; set; }
+
         #endregion
 
         #region Bound Properties
-
-        private bool resultsAvailable;
-        public bool ResultsAvailable
-        {
-            get { return resultsAvailable; }
-            set { resultsAvailable = value; OnPropertyChanged("ResultsAvailable"); }
-        }
 
         private bool showVectorPlot;
         public bool ShowVectorPlot
@@ -94,48 +94,6 @@ namespace CFD0_Editor
         {
             get { return showFloodPlot; }
             set { showFloodPlot = value; OnPropertyChanged("ShowFloodPlot"); CreatePlots(); }
-        }
-
-        private float vectorMin;
-        public float VectorMin
-        {
-            get { return vectorMin; }
-            set { vectorMin = value; OnPropertyChanged("VectorMin"); }
-        }
-
-        private float vectorMax;
-        public float VectorMax
-        {
-            get { return vectorMax; }
-            set { vectorMax = value; OnPropertyChanged("VectorMax"); }
-        }
-
-        private float floodMin;
-        public float FloodMin
-        {
-            get { return floodMin; }
-            set { floodMin = value; OnPropertyChanged("FloodMin"); }
-        }
-
-        private float floodMax;
-        public float FloodMax
-        {
-            get { return floodMax; }
-            set { floodMax = value; OnPropertyChanged("FloodMax"); }
-        }
-
-        private double currentFloodControlVolume;
-        public double CurrentFloodControlVolume
-        {
-            get { return currentFloodControlVolume; }
-            set { currentFloodControlVolume = value; OnPropertyChanged("CurrentFloodControlVolume"); }
-        }
-
-        private string currentDateTime;
-        public string CurrentDateTime
-        {
-            get { return currentDateTime; }
-            set { currentDateTime = value; OnPropertyChanged("CurrentDateTime"); }
         }
 
         private Blockage selectedBlockage;
@@ -226,9 +184,6 @@ namespace CFD0_Editor
             VectorMultiplier = 1;
             SliceInterval = "1";
             FloodPlotsAvailable = new ObservableCollection<String>();
-            DatesAvailable = new ObservableCollection<String>();
-            UseFloodFullRange = true;
-            UseVectorFullRange = true;
 
             HudFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10.0f);
             HudLargeFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20.0f);
@@ -256,7 +211,6 @@ namespace CFD0_Editor
             ResultsAvailable = VectorPlotExpEnabled = FloodPlotExpEnabled = DateTimeExpEnabled = false;
             showLegend = false;
             FloodPlotsAvailable.Clear();
-            DatesAvailable.Clear();
             VectorPlotLines.Clear();
             FloodPlotPlanes.Clear();
             AxisDisplayItems.Clear();
@@ -485,9 +439,6 @@ namespace CFD0_Editor
                 return;
             }
 
-            DatesAvailable.Clear();
-            for (int day = CFD0prj.StartDate; day <= CFD0prj.EndDate; day++)
-                DatesAvailable.Add(DateUtilities.IntDateToStringDate((Int16)day));
             FloodPlotsAvailable.Clear();
             CFD0_SimParams sp = CFD0prj.SimParams;
             foreach (scalar var in new[] { sp.vtt, sp.St, sp.Sp, sp.Sc1, sp.Sc2, sp.Sc3, sp.Sc4, sp.Sc5, sp.Senut, sp.Sek, sp.Sed }.Where(v => v.isactive()))

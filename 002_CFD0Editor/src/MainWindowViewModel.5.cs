@@ -322,10 +322,10 @@ namespace CFD0_Editor
 			if (PopupIsOpen)
 				return;
 
+			popupUse = PopupUse.Time;
 			PickerSliderMaximum = CFD0prj.numberOfTimeStepsForCurrentDay - 1;
 			PickerSliderMinimum = 0;
 			PickerSliderValue = CFD0prj.TimeIndex;
-			popupUse = PopupUse.Time;
 
 			PopupCV = CFD0prj.CurrentTime;
 
