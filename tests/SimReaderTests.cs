@@ -168,5 +168,66 @@ namespace ContamTools.Tests
 			duct.endDate = 3;
 			Assert.Null(sim.GetItemDataOverTime(duct));
 		}
+
+		// Value of cell c of 1D zone z for contaminant k in record r of the test .rz1 file.
+		static float C(int r, int z, int c, int k) => r * 100 + z * 10 + c + k / 4f;
+
+		// 1D results: zones 1 (2 cells) and 3 (3 cells), 2 contaminants, every 12 h from Jan 1 00:00:00 to Jan 2 12:00:00;
+		// each day takes (86400/ts + 1) records in the layout ReadRz1 reads. Returns the .rz1 path; the .rxr is beside it.
+		static string Write1D(string name, int nzone)
+		{
+			string rz1 = ContamProjectTests.TempFile(name + ".rz1");
+			int[] zones = { 1, 3 }, cells = { 2, 3 };
+			using (var w = new BinaryWriter(File.Create(Path.ChangeExtension(rz1, ".rxr"))))
+			{
+				w.Write(1f);
+				foreach (int h in new[] { 43200, 1, 0, 2, 43200, 0, 0, 1, 2, nzone, 2, 5 })
+					w.Write(h);
+				for (int i = 0; i < 2; i++)
+				{
+					w.Write(zones[i]);
+					w.Write(cells[i]);
+					for (int f = 0; f < 6; f++)
+						w.Write(1f);
+				}
+			}
+			using (var w = new BinaryWriter(File.Create(rz1)))
+				for (int r = 0; r < 5; r++)
+				{
+					w.Write(r / 3 + 1);
+					w.Write(r % 3 * 43200);
+					for (int i = 0; i < 2; i++)
+						for (int c = 0; c < cells[i]; c++)
+							for (int k = 1; k <= 2; k++)
+								w.Write(C(r, zones[i], c, k));
+				}
+			return rz1;
+		}
+
+		[Fact]
+		public void ReadRxrAndReadRz1ReadThe1DCellsOfTheCurrentTimeStep()
+		{
+			clsProject p = Open();
+			ISimReader sim = p.Results;
+			string rz1 = Write1D("oned", 3);
+			Assert.False(sim.ReadRxr(Path.ChangeExtension(rz1, ".rxr"), p.ZoneList));
+			Assert.Equal(2, p.ZoneList[1].numberOfCells);
+			Assert.Equal(3, p.ZoneList[3].numberOfCells);
+
+			sim.SetTime(43200);
+			Assert.False(sim.ReadRz1(rz1, 1, p.ZoneList));
+			Assert.Equal(new[] { C(1, 1, 0, 1), C(1, 1, 1, 1) }, p.ZoneList[1].cellData);
+			// the second day starts after the 24:00:00 record of the first
+			sim.SetDate((short)2);
+			sim.SetTime(43200);
+			Assert.False(sim.ReadRz1(rz1, 2, p.ZoneList));
+			Assert.Equal(new[] { C(4, 3, 0, 2), C(4, 3, 1, 2), C(4, 3, 2, 2) }, p.ZoneList[3].cellData);
+			Assert.Null(p.ZoneList[2].cellData);
+
+			// 1D results of a building with another number of zones are refused
+			bool failed = false;
+			Assert.Contains("does not match the number of zones", ContamProjectTests.Messages(() => failed = sim.ReadRxr(Path.ChangeExtension(Write1D("other1d", 4), ".rxr"), p.ZoneList)));
+			Assert.True(failed);
+		}
 	}
 }

@@ -1301,6 +1301,8 @@ namespace ContamBase
                 if (this._nzone != this._nzone_1D)
                 {
                     clsProject.MessagePasser.RaiseError(2, "The number of zones given in the 1D zone data does not match the number of zones in the project.");
+                    rxRead.Close();
+                    return true;
                 }
 
                 rxRead.Close();
