@@ -13,7 +13,7 @@ namespace ContamBase.nsElements.nsSourceSinkElements
         public ISpecies Species;
 
         //PRJ file type names and model names, in the order of enumSourceType
-        private static readonly string[] csse_names = { "bls", "brs", "ccf", "cut", "dcy", "prs", "dvs", "drs", "plm", "pkm", "sup", "dvr" };
+        private static readonly string[] csse_names = { "bls", "brs", "ccf", "cut", "eds", "prs", "dvs", "drs", "plm", "pkm", "sup", "dvr" };
         private static readonly string[] model_names = { "Boundary Layer Diffusion Model", "Burst Source", "Constant Coefficient",
             "Cutoff Concentration", "Decaying Source", "Pressure Driven", "Deposition Velocity Sink", "Deposition Rate Sink",
             "Power Law Model", "Peak Model", "Super Element", "Deposition Velocity with Resuspension" };

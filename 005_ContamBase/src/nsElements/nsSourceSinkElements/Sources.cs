@@ -84,7 +84,7 @@ namespace ContamBase.nsElements.nsSourceSinkElements
     }
 
     /// <summary>
-    /// Decaying source (dcy): initial emission rate [kg/s] and decay time constant [s].
+    /// Decaying source (eds): initial emission rate [kg/s] and decay time constant [s].
     /// </summary>
     public class Decaying_Source : Simple_Source
     {
