@@ -369,11 +369,11 @@ namespace CFD0_Editor
                 if (by.name.IndexOf(' ') == -1 && by.name.IndexOf(',') == -1 && by.name.IndexOf('!') == -1)
                     {
                     by.X1 = by.ResultX1(MWVM.CFD0prj.RegionMesh.Nextx, MWVM.CFD0prj.RegionMesh.Xextx);
-                    by.X2 = by.ResultX2(MWVM.CFD0prj.RegionMesh.Nextx, MWVM.CFD0prj.RegionMesh.Xextx);
+                    by.X2 = by.ResultX2(MWVM.CFD0prj.RegionMesh.Nextx, MWVM.CFD0prj.RegionMesh.Xextx) - (by.enum_defx == Boundary.BDEFTYPE.D_VD ? by.X1 : 0);
                     by.Y1 = by.ResultY1(MWVM.CFD0prj.RegionMesh.Nexty, MWVM.CFD0prj.RegionMesh.Xexty);
-                    by.Y2 = by.ResultY2(MWVM.CFD0prj.RegionMesh.Nexty, MWVM.CFD0prj.RegionMesh.Xexty);
+                    by.Y2 = by.ResultY2(MWVM.CFD0prj.RegionMesh.Nexty, MWVM.CFD0prj.RegionMesh.Xexty) - (by.enum_defy == Boundary.BDEFTYPE.D_VD ? by.Y1 : 0);
                     by.Z1 = by.ResultZ1(MWVM.CFD0prj.RegionMesh.Nextz, MWVM.CFD0prj.RegionMesh.Xextz);
-                    by.Z2 = by.ResultZ2(MWVM.CFD0prj.RegionMesh.Nextz, MWVM.CFD0prj.RegionMesh.Xextz);
+                    by.Z2 = by.ResultZ2(MWVM.CFD0prj.RegionMesh.Nextz, MWVM.CFD0prj.RegionMesh.Xextz) - (by.enum_defz == Boundary.BDEFTYPE.D_VD ? by.Z1 : 0);
                     DialogResult = true;
                     return;
                     }

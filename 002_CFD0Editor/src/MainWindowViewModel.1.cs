@@ -397,7 +397,7 @@ namespace CFD0_Editor
 
         public void CreateCPL0File()
         {
-            if (!CFD0prj.IsCoupled())
+            if (string.IsNullOrEmpty(CFD0prj.CfdZoneName))
             {
                 MessageBox.Show(OwnerWindow, "The project is not coupled with a CONTAM project.", APPNAME, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
@@ -488,7 +488,7 @@ namespace CFD0_Editor
                 return;
 
             CFD0prj.SaveFDS();
-            StartSimulation(new SimRunner(Path.ChangeExtension(CFD0prj.prjPath, "fds"), SimRunner.SimEngines.FDS), "Running FDS...", false);
+            StartSimulation(new SimRunner(Path.ChangeExtension(CFD0prj.prjPath, "fds"), SimRunner.SimEngines.FDS) { FDSpath = FDSpath }, "Running FDS...", false);
         }
 
         // Runs the simulation on its own thread, the view disabled until it finishes; then the results are read when asked

@@ -14,6 +14,7 @@ namespace CFD0_Editor
 
         private string prjpath;
         private SimEngines simEngine;
+        public string FDSpath;  //the FDS chosen with Set FDS Location
 
         public SimRunner(string Prjpath, SimEngines SimEngine)
         {
@@ -36,12 +37,13 @@ namespace CFD0_Editor
             }
             else//this.simEngine == SimEngines.FDS
             {
-                SimEngineExePath = System.IO.Path.Combine(CFD0exe_Path, "FDS5.exe");
+                SimEngineExePath = FDSpath ?? System.IO.Path.Combine(CFD0exe_Path, "FDS5.exe");
             }
 
             sim = new Process();                                                        //new process
             pStart = new ProcessStartInfo(SimEngineExePath, "\"" + this.prjpath + "\"");     //start the engine with prjPath as a commandline parameter
             pStart.UseShellExecute = false;                                             //start the process directly, without the shell
+            pStart.WorkingDirectory = System.IO.Path.GetDirectoryName(this.prjpath);    //its output files land beside the project
             pStart.WindowStyle = ProcessWindowStyle.Normal;                             //normal Window for Process (to see CMD output) 
             sim.StartInfo = pStart;
 

@@ -202,7 +202,7 @@ namespace CFD0_Project
                         }
                         else if (SimParams.Tm == 2)
                         {
-                            sw.Write("0\n\n");
+                            sw.Write("1\n\n");
                         }
                     }
                     sw.Write("{0}\n", "--------------------------------------");
@@ -1482,7 +1482,7 @@ namespace CFD0_Project
                 return false;
             switch (def)
             {
-                case Boundary.BDEFTYPE.D_W:
+                case Boundary.BDEFTYPE.D_E:
                     s = msh.Nextx;
                     e = msh.Nextx;
                     break;
@@ -1494,7 +1494,7 @@ namespace CFD0_Project
                     s = msh.Nexty;
                     e = msh.Nexty;
                     break;
-                case Boundary.BDEFTYPE.D_E:
+                case Boundary.BDEFTYPE.D_W:
                     s = msh.Xextx;
                     e = msh.Xextx;
                     break;
@@ -1602,7 +1602,7 @@ namespace CFD0_Project
         {
             switch (def)
             {
-                case Boundary.BDEFTYPE.D_W:
+                case Boundary.BDEFTYPE.D_E:
                     s = 1;
                     e = 1;
                     break;
@@ -1614,7 +1614,7 @@ namespace CFD0_Project
                     s = 1;
                     e = 1;
                     break;
-                case Boundary.BDEFTYPE.D_E:
+                case Boundary.BDEFTYPE.D_W:
                     s = max;
                     e = max;
                     break;
@@ -2036,7 +2036,7 @@ namespace CFD0_Project
             }
             set
             {
-                if ((value >= 0) && (value <= endDate - startDate + 1))
+                if ((value >= 0) && (value <= endDate - startDate))
                 {
                     dayIndex = value;
                     ReadCFD0CValuesBinary();
@@ -2169,7 +2169,7 @@ namespace CFD0_Project
                 }
                 else
                 {
-                    if ((dayIndex > 0) && (dayIndex < (endDate - startDate + 1)))
+                    if ((dayIndex > 0) && (dayIndex < (endDate - startDate)))
                     {
                         return ((24 * 3600) / timestep) + 1;
                     }
@@ -2196,7 +2196,7 @@ namespace CFD0_Project
             }
             else
             {
-                if ((DayIndex > 0) && (DayIndex < (endDate - startDate + 1)))
+                if ((DayIndex > 0) && (DayIndex < (endDate - startDate)))
                 {
                     return ((24 * 3600) / timestep) + 1;
                 }
@@ -2623,7 +2623,7 @@ namespace CFD0_Project
                     CalculatedBytePosition += FindHeaderSize();
                     for (int i = startDate; i <= endDate; i++)
                     {
-                        CalculatedBytePosition += NumberOfTimestepsInDay(i) * dataRecordSize;
+                        CalculatedBytePosition += NumberOfTimestepsInDay(i - startDate) * dataRecordSize;
                     }
                     br.BaseStream.Position = CalculatedBytePosition;
                     if (CalculatedBytePosition >= br.BaseStream.Length)
@@ -2693,12 +2693,16 @@ namespace CFD0_Project
                 }
                 long dataRecordSize = FindDataRecordSize();
                 //Position the file at current spot.
-                br.BaseStream.Position = FindHeaderSize() + timeIndex * dataRecordSize + 86400 / timestep * dayIndex * dataRecordSize;
+                long stepsBefore = timeIndex;
+                for (int d = 0; d < dayIndex; d++)
+                    stepsBefore += NumberOfTimestepsInDay(d);
+                br.BaseStream.Position = FindHeaderSize() + stepsBefore * dataRecordSize;
 
                 int doy = br.ReadInt32();//Day
                 int time = br.ReadInt32();//Seconds
                 if (doy != (dayIndex + startDate))
                 {
+                    br.Close();
                     return true;
                 }
                 if (dayIndex == 0)

@@ -31,6 +31,9 @@ namespace OpenGLViewModel
         private float CameraYaw = 0.6f;
         private float CameraPitch = 0.4f;
         private float SceneRadius = 5;
+        private float CameraRoll = 0;
+        private Vector3 SceneCentre = Vector3.Zero;
+        private Matrix4 ModelRotation = Matrix4.Identity;
 
         public OpenGlViewModel(GLControl Control)
         {
@@ -89,6 +92,11 @@ namespace OpenGLViewModel
                     (float)Math.Sin(CameraPitch),
                     (float)(Math.Cos(CameraPitch) * Math.Cos(CameraYaw)));
             }
+        }
+
+        private Matrix4 ViewMatrix
+        {
+            get { return Matrix4.LookAt(CameraPosition, CameraTarget, Vector3.UnitY) * Matrix4.CreateRotationZ(CameraRoll); }
         }
 
         #endregion
@@ -200,10 +208,11 @@ namespace OpenGLViewModel
 
             // 3D: perspective camera looking at the target, lit items then unlit ones
             GL.MatrixMode(MatrixMode.Projection);
-            Matrix4 matrix = Matrix4.CreatePerspectiveFieldOfView(FieldOfView, width / (float)height, CameraDistance / 100f, CameraDistance + 4 * SceneRadius);
+            Matrix4 matrix = Matrix4.CreatePerspectiveFieldOfView(FieldOfView, width / (float)height, CameraDistance / 100f, (CameraPosition - SceneCentre).Length + 4 * SceneRadius);
             GL.LoadMatrix(ref matrix);
             GL.MatrixMode(MatrixMode.Modelview);
-            matrix = Matrix4.LookAt(CameraPosition, CameraTarget, Vector3.UnitY);
+            // the model turned about its centre, then the camera's view, rolled about its axis
+            matrix = Matrix4.CreateTranslation(-SceneCentre) * ModelRotation * Matrix4.CreateTranslation(SceneCentre) * ViewMatrix;
             GL.LoadMatrix(ref matrix);
             GL.Enable(EnableCap.DepthTest);
             if (!IsColorTesting)
@@ -260,11 +269,13 @@ namespace OpenGLViewModel
         /// </summary>
         public void ResetCamera(Vector3 Corner1, Vector3 Corner2)
         {
-            CameraTarget = (Corner1 + Corner2) / 2;
+            CameraTarget = SceneCentre = (Corner1 + Corner2) / 2;
             SceneRadius = Math.Max((Corner1 - Corner2).Length / 2, 0.5f);
             CameraDistance = SceneRadius / (float)Math.Sin(FieldOfView / 2);
             CameraYaw = 0.6f;
             CameraPitch = 0.4f;
+            CameraRoll = 0;
+            ModelRotation = Matrix4.Identity;
             DrawingNeeded = true;
         }
 
@@ -274,14 +285,56 @@ namespace OpenGLViewModel
         }
 
         /// <summary>
-        /// Dragging with the left button turns the camera around its target.
+        /// Dragging with the left button turns the camera around its target; while a key is held it does instead:
+        /// (P) pan, (M) move forward and back, (T) tilt the view about its axis, (L) look around from where the camera stands,
+        /// (X), (Y), (Z) turn the model about that axis.
         /// </summary>
         public virtual void GLElement_GLMouseMove(object sender, System.Windows.Point MousePosition, bool LeftMouseButtonPressed)
         {
             if (LeftMouseButtonPressed)
             {
-                CameraYaw -= (float)(MousePosition.X - LastMousePosition.X) * 0.01f;
-                CameraPitch = Math.Max(-1.5f, Math.Min(1.5f, CameraPitch + (float)(MousePosition.Y - LastMousePosition.Y) * 0.01f));
+                float dx = (float)(MousePosition.X - LastMousePosition.X) * 0.01f;
+                float dy = (float)(MousePosition.Y - LastMousePosition.Y) * 0.01f;
+                Matrix4 view = ViewMatrix;
+                Vector3 right = new Vector3(view.M11, view.M21, view.M31);
+                Vector3 up = new Vector3(view.M12, view.M22, view.M32);
+                Vector3 ahead = -new Vector3(view.M13, view.M23, view.M33);
+                if (Keyboard.IsKeyDown(Key.P))
+                {
+                    CameraTarget += SceneRadius * (up * dy - right * dx);
+                }
+                else if (Keyboard.IsKeyDown(Key.M))
+                {
+                    CameraTarget -= SceneRadius * dy * ahead;
+                }
+                else if (Keyboard.IsKeyDown(Key.T))
+                {
+                    CameraRoll += dx;
+                }
+                else if (Keyboard.IsKeyDown(Key.L))
+                {
+                    Vector3 position = CameraPosition;
+                    CameraYaw -= dx;
+                    CameraPitch = Math.Max(-1.5f, Math.Min(1.5f, CameraPitch + dy));
+                    CameraTarget += position - CameraPosition;
+                }
+                else if (Keyboard.IsKeyDown(Key.X))
+                {
+                    ModelRotation *= Matrix4.CreateRotationX(dy);
+                }
+                else if (Keyboard.IsKeyDown(Key.Y))
+                {
+                    ModelRotation *= Matrix4.CreateRotationY(dx);
+                }
+                else if (Keyboard.IsKeyDown(Key.Z))
+                {
+                    ModelRotation *= Matrix4.CreateRotationZ(dx);
+                }
+                else
+                {
+                    CameraYaw -= dx;
+                    CameraPitch = Math.Max(-1.5f, Math.Min(1.5f, CameraPitch + dy));
+                }
                 DrawingNeeded = true;
             }
             LastMousePosition = MousePosition;

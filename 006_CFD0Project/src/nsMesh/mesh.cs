@@ -11,6 +11,7 @@ namespace CFD0_Project.nsMesh
         public mesh(string name)
         {
             Tooltip = name;
+            VisualMode = VisualModes.WireFrame;
             Regx = new List<Region>();
             Regy = new List<Region>();
             Regz = new List<Region>();

@@ -78,7 +78,7 @@ namespace CFD0
                     bw.Write(1);                    // start date (day of year)
                     bw.Write(0);                    // start time (s)
                     bw.Write(1);                    // end date
-                    bw.Write(steps * timestep);     // end time
+                    bw.Write(steps == 0 ? 0 : Math.Min((int)Math.Round(time[1]), 86399));  // end time: the total time, its last whole step the last record
                     bw.Write(timestep);
                     foreach (double d in size) bw.Write(d);
                     foreach (int n in ncv) bw.Write(n);
