@@ -1668,7 +1668,7 @@ namespace ContamBase
 					if(anIcon.icon == (int) clsSketchArrays.sktvals.ROOM && anIcon.number > 0)
 					{
 						zona = prj.ZoneList[anIcon.number];
-                        ZoneList2.Add(zona);
+                        anIcon.number = ZoneList2.Add(zona);
 					}
 					else if(anIcon.icon == (int) clsSketchArrays.sktpaths.AHS && anIcon.number > 0)
 					{
@@ -1678,8 +1678,8 @@ namespace ContamBase
 			    for (int i = 0; i < miniList.Count; i++)
 				{
 					ap = prj.AhsList.Values[miniList[i]-1];
-                    ZoneList2.Add(prj.ZoneList[ap.zone_r]);
-                    ZoneList2.Add(prj.ZoneList[ap.zone_s]);
+                    ap.zone_r = ZoneList2.Add(prj.ZoneList[ap.zone_r]);
+                    ap.zone_s = ZoneList2.Add(prj.ZoneList[ap.zone_s]);
 				}
 				p = p.LevelBelow;
 			}

@@ -464,12 +464,13 @@ namespace ContamBase
         }
 
         /// <summary>
-        /// Stores the current level and shows lev (with the level below when UseSubLevel).
+        /// Stores the current level and shows lev, with the level below in the SL arrays whatever UseSubLevel
+        /// (which only says whether the sketch shows it): the building check needs its zones.
         /// </summary>
         public void level_set(ILevel lev)
         {
             sketch_save();
-            sketch_read(lev, UseSubLevel);
+            sketch_read(lev, true);
         }
 
         public void SetLevelByNumber(int nr)
