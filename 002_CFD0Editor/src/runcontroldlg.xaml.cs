@@ -1178,6 +1178,12 @@ public partial class RunControlDlg : Window
         chbContaminant4.IsEnabled = false;
         chbContaminant5.IsEnabled = false;
 
+        chbContaminant1.IsChecked = false;
+        chbContaminant2.IsChecked = false;
+        chbContaminant3.IsChecked = false;
+        chbContaminant4.IsChecked = false;
+        chbContaminant5.IsChecked = false;
+
         SimParams.Sc1.active = 0;
         SimParams.Sc2.active = 0;
         SimParams.Sc3.active = 0;
