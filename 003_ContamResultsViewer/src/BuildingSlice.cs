@@ -1718,7 +1718,7 @@ namespace Contam_Results_Viewer
                         {
 
                             int xMin = project.SketchArrays.Walls.GetUpperBound(1) - 1;
-                            for (int j = xMin; j >= 0; j--)
+                            for (int j = xMin; j > 0; j--)
                             {
                                 if (mora == false)
                                 {
@@ -1899,7 +1899,7 @@ namespace Contam_Results_Viewer
                         {
 
                             int xMax = project.SketchArrays.Walls.GetUpperBound(0);
-                            for (int j = xMax - 1; j >= 0; j--)
+                            for (int j = xMax - 1; j > 0; j--)
                             {
                                 if (mora == false)
                                 {
@@ -2445,7 +2445,6 @@ namespace Contam_Results_Viewer
                         else
                         {
                             TempColor = ColorRange.PosColor;
-                            break;
                         }
                     }
                 }
@@ -2479,7 +2478,6 @@ namespace Contam_Results_Viewer
                             else
                             {
                                 TempColor = ColorRange.PosColor;
-                                break;
                             }
                         }
                     }
