@@ -44,6 +44,8 @@ namespace Contam_Results_Viewer
             s.MaxCCValue = this.MaxCCValue;
             s.MaxCCDate = this.MaxCCDate;
             s.MaxCCZoneNumber = this.MaxCCZoneNumber;
+            s.MaxCCLocationType = this.MaxCCLocationType;
+            s.MaxCCLevelName = this.MaxCCLevelName;
 
             if (ConcenRanges != null)
             {
