@@ -634,7 +634,7 @@ namespace Contam_Results_Viewer
                         MaxHeight = Top + 5 + bldVisibility.Height;
                     }
 
-                MaxWidth = bldVisibility.Width + 10;
+                MaxWidth = Math.Max(MaxWidth, bldVisibility.Width + 10);
 
 
                 bldVisibility.SetTop(Top);
