@@ -162,7 +162,7 @@ namespace Contam_Results_Viewer
             else
             {
                 scale = 100 / ((Max - Min) / NumberOfRanges);
-                logSpacer = (float)(Math.Log10(Max*scale)+1)/NumberOfRanges;
+                logSpacer = (float)(Math.Log10((Max - Min)*scale)+1)/NumberOfRanges;
             }
 
             List<System.Windows.Media.Color> colors = ColorGenerator.Generate(NumberOfRanges+1);
