@@ -115,6 +115,10 @@ namespace ContamBase
             try
             {
                 cSrWrite = ContamBase.FileIO.GetOutputStream(logFileName, true);
+                if (cSrWrite == null)
+                {
+                    return true;
+                }
 
                 UseLogFile = true;
                 return false;
