@@ -217,7 +217,7 @@ namespace ContamBase
                             fname = System.IO.Path.GetFileNameWithoutExtension(prj.PrjPath);
                             fname += "_";
                             fname += zone.cfd_pname;
-                            fname += "cpl0";
+                            fname += ".cpl0";
                             CPL0file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(prj.PrjPath), fname);
 
                             indicate_error |= ReadAndCheckCPL0(CPL0file);
@@ -462,7 +462,7 @@ namespace ContamBase
             List<baseControl> CtrlList4 = new List<baseControl>();
 
             //Add nodes with inreq=0, all others go to CtrlList4
-            foreach (baseControl pp in prj.CtrlList)
+            foreach (baseControl pp in (se != null ? se.pnl : prj.CtrlList))
             {
                 if (se != null && pp == se.pin)
                 {
@@ -803,7 +803,7 @@ namespace ContamBase
 									ct_sup pp3 = (ct_sup) pp2;
 									for(i=1; i<=pp3.sctrle.pnl.Count; i++)
 									{
-										baseControl cp = pp3.pnl[i-1];
+										baseControl cp = pp3.pnl[i];
 										if(cp.control_type == baseControl.controlType.CT_SPH)
 											if(cp.cInputNode1 == null)
 											{
@@ -2041,7 +2041,7 @@ namespace ContamBase
                                 && prj.SketchArrays.Sketch[row, col] != (int)clsSketchArrays.sktpaths.SUPPLY
                                 && prj.SketchArrays.Sketch[row, col] != (int)clsSketchArrays.sktpaths.RETURN)
 							{
-								out_flag = path_check(row, col);
+								out_flag |= path_check(row, col);
 							}
 					}
 					if(prj.SketchArrays.Ducts[row, col] != 0)
@@ -2049,7 +2049,7 @@ namespace ContamBase
 						stype = prj.SketchArrays.Symbols[prj.SketchArrays.Ducts[row, col]];
                         if ((stype & (int)clsSketchArrays.symbits.Junct) != 0)
 						{
-							out_flag = jct_check(row, col);
+							out_flag |= jct_check(row, col);
 						}
 					}
 					if(prj.SketchArrays.SLDucts[row, col] != 0)
@@ -2057,7 +2057,7 @@ namespace ContamBase
 						stype = prj.SketchArrays.Symbols[prj.SketchArrays.SLDucts[row, col]];
                         if ((stype & (int)clsSketchArrays.symbits.Junct) != 0)
 						{
-							out_flag = jct_check(row, col);
+							out_flag |= jct_check(row, col);
 						}
 					}
 				}
