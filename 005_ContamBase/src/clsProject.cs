@@ -193,6 +193,7 @@ namespace ContamBase
             }
             zoneType = DerivedZoneType;
             Ambt = (Zone)newZone;
+            Ambt.nr = -1;
             InitializeAmbient();
         }
 
