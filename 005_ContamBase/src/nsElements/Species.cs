@@ -132,6 +132,7 @@ namespace ContamBase.nsElements {
             newSpcs.DecayRate = this.DecayRate;
             newSpcs.DecayRateUnits = this.DecayRateUnits;
             newSpcs.DefaultConcentration = this.DefaultConcentration;
+            newSpcs.DefaultConcentrationUnits = this.DefaultConcentrationUnits;
             newSpcs.Description = this.Description;
             newSpcs.EffectiveDensity = this.EffectiveDensity;
             newSpcs.EffectiveDensityUnits = this.EffectiveDensityUnits;
@@ -169,7 +170,7 @@ namespace ContamBase.nsElements {
                             return unit;
                         case UnitTypes.Concentration_MP:
                         case UnitTypes.Concentration_M:
-                            if (unit <= 2) { return unit; } else return (short)(unit - 4);
+                            if (unit > 2 && unit < 7) { return 0; } else if (unit > 6) { return (short)(unit - 4); } else return unit;
                         case UnitTypes.Concentration_P:
                             if (unit == 0 || (unit >= 1 && unit <= 6) || (unit >= 26 && unit <= 39)) { return 0; } else if (unit > 6 && unit < 26) { return (short)(unit - 6); } else return (short)(unit - 20);
                         
@@ -187,7 +188,7 @@ namespace ContamBase.nsElements {
                         case UnitTypes.Concentration_M:
                             if (unit > 36) { return 0; } else return unit;
                         case UnitTypes.Concentration_P:
-                            if ((unit > 21 && unit <= 36) || (unit < 3)) { return 0; } else if (unit > 36) { return (short)(unit - 16); } else return (short)(unit - 2);
+                            if ((unit > 21 && unit < 36) || (unit < 3)) { return 0; } else if (unit >= 36) { return (short)(unit - 16); } else return (short)(unit - 2);
                         case UnitTypes.Concentration_N:
                             if ((unit > 21 && unit <= 36) || (unit < 3 || unit > 36)) { return 0; } else return (short)(unit - 2);
                     }
