@@ -55,7 +55,7 @@ namespace ContamBase.nsElements {
             newWeekSched.Description = this.Description;
             newWeekSched.Name = this.Name;
             for (int i = 0; i < 12; i++) {
-                newWeekSched.pds[i] = this.pds[i].CopySchedule();
+                newWeekSched.pds[i] = this.pds[i] == null ? null : this.pds[i].CopySchedule();
             }
             newWeekSched.ucnv = this.ucnv;
             
