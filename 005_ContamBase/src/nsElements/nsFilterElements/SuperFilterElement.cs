@@ -39,7 +39,11 @@ namespace ContamBase.nsElements.nsFilterElements
                     case FilterElementType.Simple_Particle:
                         something = ((ParticleFilterElement)effort).Copy();
                         break;
+                    case FilterElementType.Super_Element:
+                        something = ((SuperFilterElement)effort).Copy();
+                        break;
                     default:
+                        something = effort;
                         break;
                 }
                 retVal.SubElements.Add(something);
