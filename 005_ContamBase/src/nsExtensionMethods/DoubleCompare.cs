@@ -12,7 +12,7 @@ namespace ContamBase.nsExtensionMethods {
 
         public static bool IsApproximatelyEqualToRelative(this double initialValue, double value) {
             double diff = 1e-6 * Math.Abs(initialValue + value);
-            return initialValue.IsApproximatelyEqualTo(value, diff);
+            return initialValue == value || initialValue.IsApproximatelyEqualTo(value, diff);
         }
     }
 }
