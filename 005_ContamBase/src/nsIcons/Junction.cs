@@ -177,7 +177,7 @@ public class Junction : IBaseIcon
 	public Junction Copy()
 	{
 		Junction junction = new Junction();
-		junction.nr = nr;
+		junction._nr = _nr;
 		junction.Ad = Ad;
 		junction.Af = Af;
 		junction.bal = bal;
