@@ -86,7 +86,14 @@ public class LevelLinkedList : IEnumerable<ILevel>
 	{
 		NewLevel.LevelAbove = ReferenceLevel.LevelAbove;
 		NewLevel.LevelBelow = ReferenceLevel;
-		ReferenceLevel.LevelAbove.LevelBelow = NewLevel;
+		if (ReferenceLevel.LevelAbove != null)
+		{
+			ReferenceLevel.LevelAbove.LevelBelow = NewLevel;
+		}
+		else
+		{
+			top = NewLevel;
+		}
 		ReferenceLevel.LevelAbove = NewLevel;
 		count++;
 	}
@@ -95,7 +102,14 @@ public class LevelLinkedList : IEnumerable<ILevel>
 	{
 		NewLevel.LevelAbove = ReferenceLevel;
 		NewLevel.LevelBelow = ReferenceLevel.LevelBelow;
-		ReferenceLevel.LevelBelow.LevelAbove = NewLevel;
+		if (ReferenceLevel.LevelBelow != null)
+		{
+			ReferenceLevel.LevelBelow.LevelAbove = NewLevel;
+		}
+		else
+		{
+			bottom = NewLevel;
+		}
 		ReferenceLevel.LevelBelow = NewLevel;
 		count++;
 	}
