@@ -50,7 +50,7 @@ namespace ContamBase.nsUnits
 
         public virtual object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
+            return System.Convert.ToDouble(value, CultureInfo.CurrentCulture);
         }
 
         #endregion
