@@ -87,7 +87,24 @@ namespace ContamBase.nsViewModel
         {
             get { return speciesNameList.IndexOf(css.Species.Name); }
 
-            set { css.Species = SpeciesList[value]; }
+            set
+            {
+                short unitIndex = css.u_c;
+                css.Species = SpeciesList[value];
+                RefreshConcentrationUnits();
+                if (unitIndex < 0 || unitIndex >= ConcentrationUnitStrings.Count)
+                {
+                    unitIndex = 0;
+                }
+                CutoffConcentrationUnits.MoveCurrentToPosition(unitIndex);
+                css.u_c = unitIndex;
+
+                ConcentrationConverter.SpeciesForConversion = css.Species;
+                CutoffConcentrationString = NumberFormater.Format(ConcentrationConverter.UnitConvert(css.CutoffConcentration, css.u_c, UnitDirection.base_to_non_base));
+
+                ConSSConverter.SpeciesForConversion = css.Species;
+                GenerationRateString = NumberFormater.Format(ConSSConverter.UnitConvert(css.GenerationRate, css.u_g, UnitDirection.base_to_non_base));
+            }
         }
 
         /// <summary>
