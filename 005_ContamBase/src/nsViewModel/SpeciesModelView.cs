@@ -36,7 +36,7 @@ namespace ContamBase.nsViewModel
             DefaultConcentrationUnits.CurrentChanged -= new System.EventHandler(View_CurrentChanged);
             DefaultConcentrationUnits.CurrentChanged += new System.EventHandler(View_CurrentChanged);
             DefaultConcentrationUnits.MoveCurrentTo(ConcentrationUnitStrings[Species.DefaultConcentrationUnits]);
-            MolecularWeightString = Species.MolecularWeight.ToString();
+            MolecularWeightString = Species.MolecularWeight.ToString(CultureInfo.InvariantCulture);
             SpecificHeatString = NumberFormater.Format(SpecHeatConverter.UnitConvert(Species.SpecificHeat, Species.SpecificHeatUnits, UnitDirection.base_to_non_base));
             MolecularDiffusionString = NumberFormater.Format(MolecularDiffusionConverter.UnitConvert(Species.MolecularDiffusion, Species.MolecularDiffusionUnits, UnitDirection.base_to_non_base));
             MeanDiameterString = NumberFormater.Format(LengthConverter.UnitConvert(Species.MeanDiameter, Species.MeanDiameterUnits, UnitDirection.base_to_non_base));
@@ -356,7 +356,7 @@ namespace ContamBase.nsViewModel
                     {
                         // Specific Heat must be a valid number.
                         double temp;
-                        try { temp = System.Convert.ToDouble(SpecificHeatString, System.Globalization.CultureInfo.InvariantCulture); }
+                        try { temp = System.Convert.ToDouble(SpecificHeatString, System.Globalization.CultureInfo.CurrentCulture); }
                         catch { return "The value given is not a valid number."; }
 
                         Species.SpecificHeat = (float)SpecHeatConverter.UnitConvert(temp, Species.SpecificHeatUnits, UnitDirection.non_base_to_base);
@@ -368,7 +368,7 @@ namespace ContamBase.nsViewModel
                     {
                         // Molecular Diffusion must be a valid number.
                         double if_ = 0;
-                        try { if_ = System.Convert.ToDouble(MolecularDiffusionString, System.Globalization.CultureInfo.InvariantCulture); }
+                        try { if_ = System.Convert.ToDouble(MolecularDiffusionString, System.Globalization.CultureInfo.CurrentCulture); }
                         catch { return "The value given is not a valid number."; }
 
                         Species.MolecularDiffusion = (float)MolecularDiffusionConverter.UnitConvert(if_, Species.MolecularDiffusionUnits, UnitDirection.non_base_to_base);
@@ -381,7 +381,7 @@ namespace ContamBase.nsViewModel
                         double temp;
                         UnitTypes oldUT = Species.GetConcUnitType();
                         // Mean Diameter must be a valid number.
-                        try { temp = System.Convert.ToDouble(MeanDiameterString, System.Globalization.CultureInfo.InvariantCulture); }
+                        try { temp = System.Convert.ToDouble(MeanDiameterString, System.Globalization.CultureInfo.CurrentCulture); }
                         catch { return "The value given is not a valid number."; }
 
                         Species.MeanDiameter = (float)LengthConverter.UnitConvert(temp, Species.MeanDiameterUnits, UnitDirection.non_base_to_base);
@@ -405,7 +405,7 @@ namespace ContamBase.nsViewModel
                         // Decay Rate must be a valid number.
                         UnitTypes oldUT = Species.GetConcUnitType();
                         double temp;
-                        try { temp = System.Convert.ToDouble(DecayRateString, System.Globalization.CultureInfo.InvariantCulture); }
+                        try { temp = System.Convert.ToDouble(DecayRateString, System.Globalization.CultureInfo.CurrentCulture); }
                         catch { return "The value given is not a valid number."; }
 
                         Species.DecayRate = (float)TimeConstantConverter.UnitConvert(temp, Species.DecayRateUnits, UnitDirection.non_base_to_base);
@@ -428,7 +428,7 @@ namespace ContamBase.nsViewModel
                         // Effective Density must be a valid number.
                         UnitTypes oldUT = Species.GetConcUnitType();
                         double temp;
-                        try { temp = System.Convert.ToDouble(EffectiveDensityString, System.Globalization.CultureInfo.InvariantCulture); }
+                        try { temp = System.Convert.ToDouble(EffectiveDensityString, System.Globalization.CultureInfo.CurrentCulture); }
                         catch { return "The value given is not a valid number."; }
 
                         Species.EffectiveDensity = (float)DensityConverter.UnitConvert(temp, Species.EffectiveDensityUnits, UnitDirection.non_base_to_base);
@@ -451,7 +451,7 @@ namespace ContamBase.nsViewModel
                     {
                         // Default Concentration must be a valid number.
                         double temp;
-                        try { temp = System.Convert.ToDouble(DefaultConcentrationString, System.Globalization.CultureInfo.InvariantCulture); }
+                        try { temp = System.Convert.ToDouble(DefaultConcentrationString, System.Globalization.CultureInfo.CurrentCulture); }
                         catch { return "The value given is not a valid number."; }
 
                         if (Species.DefaultConcentrationUnits < 0)
