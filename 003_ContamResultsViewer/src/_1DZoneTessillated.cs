@@ -161,10 +161,10 @@ namespace Contam_Results_Viewer
         public void FindBoundingBox()
         {
             Xmin = float.MaxValue;
-            Xmax = 0;
+            Xmax = float.MinValue;
 
             Ymin = float.MaxValue;
-            Ymax = 0;
+            Ymax = float.MinValue;
 
             foreach (Vector2 point in this.InitialPoints)
             {
