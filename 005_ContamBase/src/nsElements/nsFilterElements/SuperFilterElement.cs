@@ -25,28 +25,28 @@ namespace ContamBase.nsElements.nsFilterElements
             retVal.Description = Description;
             retVal.Name = Name;
 
-            foreach (TypedFilterElement effort in SubElements)
+            foreach (TypedFilterElement subElement in SubElements)
             {
-                TypedFilterElement something = null;
-                switch (effort.FilterType)
+                TypedFilterElement subElementCopy = null;
+                switch (subElement.FilterType)
                 {
                     case FilterElementType.Constant_Efficiency:
-                        something = ((ConstantEffFilterElement)effort).Copy();
+                        subElementCopy = ((ConstantEffFilterElement)subElement).Copy();
                         break;
                     case FilterElementType.Simple_Gaseous:
-                        something = ((GaseousFilterElement)effort).Copy();
+                        subElementCopy = ((GaseousFilterElement)subElement).Copy();
                         break;
                     case FilterElementType.Simple_Particle:
-                        something = ((ParticleFilterElement)effort).Copy();
+                        subElementCopy = ((ParticleFilterElement)subElement).Copy();
                         break;
                     case FilterElementType.Super_Element:
-                        something = ((SuperFilterElement)effort).Copy();
+                        subElementCopy = ((SuperFilterElement)subElement).Copy();
                         break;
                     default:
-                        something = effort;
+                        subElementCopy = subElement;
                         break;
                 }
-                retVal.SubElements.Add(something);
+                retVal.SubElements.Add(subElementCopy);
             }
             return retVal;
         }
