@@ -334,7 +334,7 @@ namespace ContamBase
 			foreach(clsIcon icn in SE.pld.Icons)
 			{
 				iconAdmin = icn;
-				if (iconAdmin.number > 0 && iconAdmin.icon >= 181 && iconAdmin.icon <= 189)
+				if (iconAdmin.number > 0 && iconAdmin.icon >= clsIcon.CS_N && iconAdmin.icon <= clsIcon.CTRLI)
 				{
 					CPsp = SE.pnl[iconAdmin.number];
 					CtrlList2.Add(CPsp);
@@ -346,7 +346,7 @@ namespace ContamBase
                 foreach (clsIcon icn in SE.pld.Icons)
 				{
 					iconAdmin = icn;
-					if (iconAdmin.number > 0 && iconAdmin.icon >= 168 && iconAdmin.icon <= 189)
+					if (iconAdmin.number > 0 && iconAdmin.icon >= clsIcon.CL_EW && iconAdmin.icon <= clsIcon.CTRLI)
 					{
 						j = CtrlList2.GetItemNumber(SE.pnl[iconAdmin.number]);
 						iconAdmin.number = j;
@@ -385,11 +385,11 @@ namespace ContamBase
 					anIcon = icn;
 					if (anIcon.number > 0)
 					{
-						if ((anIcon.icon >= 181 && anIcon.icon <= 185) || anIcon.icon == 187)
+						if ((anIcon.icon >= clsIcon.CS_N && anIcon.icon <= clsIcon.CTRLN) || anIcon.icon == clsIcon.CTRLS)
 						{
 							CPsp = prj.CtrlList[anIcon.number];
 							CtrlList2.Add(CPsp);
-							if (anIcon.icon == 187) /*super node*/
+							if (anIcon.icon == clsIcon.CTRLS) /*super node*/
 							{
 								p = (ct_sup) CPsp;
 								for (k = 1; k <= p.sctrle.pnl.Count; k++)
@@ -413,7 +413,7 @@ namespace ContamBase
 						anIcon = icn;
 						if (anIcon.number > 0)
 						{
-							if (anIcon.icon >= 168 && anIcon.icon <= 187)
+							if (anIcon.icon >= clsIcon.CL_EW && anIcon.icon <= clsIcon.CTRLS)
 							{
 								i = CtrlList2.GetItemNumber(prj.CtrlList[anIcon.number]);
 								anIcon.number = i;
@@ -782,7 +782,7 @@ namespace ContamBase
 				foreach (clsIcon icn in p.Icons)
 				{
 					anIcon = icn;
-					if(anIcon.icon == 185 || anIcon.icon == 187)
+					if(anIcon.icon == clsIcon.CTRLN || anIcon.icon == clsIcon.CTRLS)
 					{
 						if(anIcon.number > 0)
 						{

@@ -145,7 +145,7 @@ namespace ContamBase
                 for (int i = 0; i < currlvl.Icons.Count; i++)
                 {
                     icn = currlvl.Icons[i];
-                    if (icn.icon == 186 && icn.number > 0)
+                    if (icn.icon == clsIcon.CTRLP && icn.number > 0)
                     {
                         ctrlList[icn.number].nphref++;
                     }
@@ -688,7 +688,7 @@ namespace ContamBase
             for (i_icon = 0; i_icon < lev.Icons.Count; i_icon++)
             {
                 icn = lev.Icons[i_icon];
-                if (icn.icon == 186 && icn.number > 0)
+                if (icn.icon == clsIcon.CTRLP && icn.number > 0)
                 {
                     pnl[icn.number].nphref++;
                 }

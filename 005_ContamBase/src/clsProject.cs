@@ -502,7 +502,7 @@ namespace ContamBase
                         symbol = sketchArrays.Symbols[icon];
                         if ((symbol & 0x40) != 0)
                         {
-                            if (icon == 130)
+                            if (icon == clsIcon.S_AHS)
                             {
                                 sketchArrays.Paths[row, col] = (sketchArrays.Sketch[row, col] = 0);
                                 continue;
@@ -522,21 +522,21 @@ namespace ContamBase
                             source = CssList[sketchArrays.Paths[row, col]].Copy();
                             sketchArrays.Paths[row, col] = CssList.Add(source);
                         }
-                        else if (icon == 5)
+                        else if (icon == clsIcon.ZONE_ST)
                         {
                             zone = ZoneList[sketchArrays.Zones[row, col]].Copy();
                             zone.pld = plc;
                             sketchArrays.Paths[row, col] = ZoneList.Add(zone);
                         }
-                        else if (icon == 6 || icon == 7)
+                        else if (icon == clsIcon.ZONE_PH || icon == clsIcon.ZONE_AM)
                         {
                             sketchArrays.Paths[row, col] = (sketchArrays.Zones[row, col] = sketchArrays.SLZones[row, col]);
                         }
-                        else if (icon == 131)
+                        else if (icon == clsIcon.PEXP)
                         {
                             sketchArrays.Paths[row, col] = (sketchArrays.Sketch[row, col] = 0);
                         }
-                        else if (icon == 42)
+                        else if (icon == clsIcon.NOTE)
                         {
                             note = NoteList[sketchArrays.Paths[row, col]].Copy();
                             sketchArrays.Paths[row, col] = NoteList.Add(note);
@@ -557,7 +557,7 @@ namespace ContamBase
                         if (junction.dd != null)
                         {
                             icon = sketchArrays.SLDucts[row, col];
-                            if (icon == 163 || icon == 159 || icon == 161)
+                            if (icon == clsIcon.IOJ_CA || icon == clsIcon.JCT_CA || icon == clsIcon.JCT_CAB)
                             {
                                 oldDuct = junction.dd;
                                 duct = this.DuctList[oldDuct.nr].Copy();
@@ -596,7 +596,7 @@ namespace ContamBase
                         }
                         sketchArrays.Paths[row, col] = DuctList.Add(duct);
                     }
-                    else if (icon < 143 || icon > 151)
+                    else if (icon < clsIcon.DCT_EW || icon > clsIcon.DCT_X)
                     {
                         MessagePasser.RaiseError(2, "Unrecognized icon: " + icon.ToString());
                     }

@@ -373,13 +373,13 @@ namespace ContamBase
                 {
                     if (ptmp.afe.afeType == typed_afe.enumAfe_type.DR_DOOR || ptmp.afe.afeType == typed_afe.enumAfe_type.DR_PL2)
                     {
-                        if (ptmp.icon == 23)
+                        if (ptmp.icon == clsIcon.OPNG)
                         {
-                            ptmp.icon = 24;
+                            ptmp.icon = clsIcon.DOOR;
                         }
-                        else if (ptmp.icon == 25)
+                        else if (ptmp.icon == clsIcon.LG_OPNG)
                         {
-                            ptmp.icon = 27;
+                            ptmp.icon = clsIcon.LG_DOOR;
                         }
                     }
                 }

@@ -21,7 +21,7 @@ namespace ContamBase.nsSearch
                         {
                             foreach (nsIcons.clsIcon icn in LevelFound.Icons)
                             {
-                                if (icn.icon == 130 && icn.number == number)
+                                if (icn.icon == nsIcons.clsIcon.S_AHS && icn.number == number)
                                 {
                                     FindItem FnditmRetV = new FindItem();
                                     FnditmRetV.FindCol = icn.col;
@@ -58,7 +58,7 @@ namespace ContamBase.nsSearch
                         {
                             foreach (nsIcons.clsIcon icn in LevelFound.Icons)
                             {
-                                if (icn.icon > 180 && icn.icon <= 189 && icn.number == number)
+                                if (icn.icon > nsIcons.clsIcon.CA_W && icn.icon <= nsIcons.clsIcon.CTRLI && icn.number == number)
                                 {
                                     FindItem FnditmRetV = new FindItem();
                                     FnditmRetV.FindCol = icn.col;
@@ -66,7 +66,7 @@ namespace ContamBase.nsSearch
                                     FnditmRetV.pld = LevelFound;
                                     return (FnditmRetV);
                                 }
-                                if (icn.icon == 187)
+                                if (icn.icon == nsIcons.clsIcon.CTRLS)
                                 {
                                     nsControls.ct_sup Sct = (nsControls.ct_sup)Project.CtrlList[icn.number];
                                     if (icn.number < number && number <= icn.number + Sct.sctrle.pnl.Count)
@@ -119,7 +119,7 @@ namespace ContamBase.nsSearch
                         {
                             foreach (nsIcons.clsIcon icn in LevelFound.Icons)
                             {
-                                if (icn.icon == 131 && icn.number == number)
+                                if (icn.icon == nsIcons.clsIcon.PEXP && icn.number == number)
                                 {
                                     FindItem FnditmRetV = new FindItem();
                                     FnditmRetV.FindCol = icn.col;
@@ -203,7 +203,7 @@ namespace ContamBase.nsSearch
                             {
                                 foreach (nsIcons.clsIcon icn in LevelFound.Icons)
                                 {
-                                    if ((icn.icon < 130 && icn.icon > 42) || (icn.icon < 42 && icn.icon > 22))
+                                    if ((icn.icon < nsIcons.clsIcon.S_AHS && icn.icon > nsIcons.clsIcon.NOTE) || (icn.icon < nsIcons.clsIcon.NOTE && icn.icon > nsIcons.clsIcon.WL_NESW))
                                     {
                                         if (icn.number == number)
                                         {
@@ -255,7 +255,7 @@ namespace ContamBase.nsSearch
                                     FnditmRetV.pld = LevelFound;
                                     return (FnditmRetV);
                                 }
-                                if (icn.icon == 164 || icn.icon == 160 || icn.icon == 161)
+                                if (icn.icon == nsIcons.clsIcon.IOJ_CB || icn.icon == nsIcons.clsIcon.JCT_CB || icn.icon == nsIcons.clsIcon.JCT_CAB)
                                 {
                                     for (int i = 1; i <= Project.JctList.Count; i++)
                                     {
@@ -324,7 +324,7 @@ namespace ContamBase.nsSearch
                         {
                             foreach (nsIcons.clsIcon icn in LevelFound.Icons)
                             {
-                                if (icn.icon == 133 && icn.number == number)
+                                if (icn.icon == nsIcons.clsIcon.CONT_SS && icn.number == number)
                                 {
                                     FindItem FnditmRetV = new FindItem();
                                     FnditmRetV.FindCol = icn.col;
@@ -361,7 +361,7 @@ namespace ContamBase.nsSearch
                         {
                             foreach (nsIcons.clsIcon icn in LevelFound.Icons)
                             {
-                                if (icn.icon == 5 && icn.number == number)
+                                if (icn.icon == nsIcons.clsIcon.ZONE_ST && icn.number == number)
                                 {
                                     FindItem FnditmRetV = new FindItem();
                                     FnditmRetV.FindCol = icn.col;
@@ -369,7 +369,7 @@ namespace ContamBase.nsSearch
                                     FnditmRetV.pld = LevelFound;
                                     return (FnditmRetV);
                                 }
-                                if (Project.ZoneList[number] != null && Project.ZoneList[number].SYS_N && icn.icon == 130)
+                                if (Project.ZoneList[number] != null && Project.ZoneList[number].SYS_N && icn.icon == nsIcons.clsIcon.S_AHS)
                                 {
                                     if ((Project.ZoneList[Project.AhsList.Values[icn.number - 1].zone_r] != null
                                         && Project.ZoneList[Project.AhsList.Values[icn.number - 1].zone_r].nr == number) ||
@@ -428,7 +428,7 @@ namespace ContamBase.nsSearch
                         {
                             foreach (nsIcons.clsIcon icn in LevelFound.Icons)
                             {
-                                if (icn.icon == 42 && icn.number == number)
+                                if (icn.icon == nsIcons.clsIcon.NOTE && icn.number == number)
                                 {
                                     FindItem FnditmRetV = new FindItem();
                                     FnditmRetV.FindCol = icn.col;
