@@ -930,33 +930,33 @@ namespace Contam_Results_Viewer
                         switch (concUnitType)
                         {
                             case UnitTypes.Concentration_M:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_M((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                                tmpConverted = ConcentrationConverter.Unit_Convert_M(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                                 break;
                             case UnitTypes.Concentration_MD:
-                                tmpConverted = ConcentrationConverter.UnitConvert_All((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                                tmpConverted = ConcentrationConverter.UnitConvert_All(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                                 break;
                             case UnitTypes.Concentration_MP:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_MP((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                                tmpConverted = ConcentrationConverter.Unit_Convert_MP(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                                 break;
                             default:
-                                tmpConverted = ConcentrationConverter.UnitConvert_All((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                                tmpConverted = ConcentrationConverter.UnitConvert_All(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                                 break;
                             case UnitTypes.Concentration_P:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_P((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                                tmpConverted = ConcentrationConverter.Unit_Convert_P(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                                 break;
                             case UnitTypes.Concentration_N:
-                                tmpConverted = ConcentrationConverter.Unit_Convert_N((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                                tmpConverted = ConcentrationConverter.Unit_Convert_N(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                                 break;
                         }
                         break;
                     case BuildingSlice.eDisplayType.Pressures:
-                        tmpConverted = PressureConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                        tmpConverted = PressureConverter.UnitConvert(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                         break;
                     case BuildingSlice.eDisplayType.Density:
-                        tmpConverted = DensityConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                        tmpConverted = DensityConverter.UnitConvert(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                         break;
                     case BuildingSlice.eDisplayType.Temperatures:
-                        tmpConverted = TemperatureConverter.UnitConvert((double)(tmpRange.Bottom), unitType, UnitDirection.base_to_non_base);
+                        tmpConverted = TemperatureConverter.UnitConvert(tmpRange.Bottom, unitType, UnitDirection.base_to_non_base);
                         break;
                 }
 
@@ -1015,7 +1015,7 @@ namespace Contam_Results_Viewer
                     tmpText.SetDrawFunction(Text2DDrawFunction.Draw);
                     tmpText.Left = 28;
                     tmpText.Top = currentTop - 5;
-                    tmpText.Text = NumberFormater.Format(FlowConverter.UnitConvert((double)tmpRange.Bottom, project.FlowUnits, UnitDirection.base_to_non_base));
+                    tmpText.Text = NumberFormater.Format(FlowConverter.UnitConvert(tmpRange.Bottom, project.FlowUnits, UnitDirection.base_to_non_base));
 
                     Legend.IndividualThingsToDraw.Add(tmpText);
                 }
