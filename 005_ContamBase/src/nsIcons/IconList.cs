@@ -96,5 +96,6 @@ public class IconList<T> : IEnumerable<T>, IEnumerable where T : IBaseIcon
 	public void Clear()
 	{
 		iList.Clear();
+		maxNumber = 0;
 	}
 }
